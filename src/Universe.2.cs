@@ -838,10 +838,10 @@ internal partial class Universe
                             // number.
                             await DeleteEntryPropagated2(EntryToEdit, entryStatusAttributePosition, the_text_window);
                         }
-                        // StoreEntryPropagated returns a wrapper, and its NEntry replaces
-                        // inputEntry. The text printed below is therefore the entry as the store
-                        // produced it, not the one built from the form.
-                        inputEntry = (await StoreEntryPropagated(inputEntry, the_text_window)).NEntry;
+                        // The Entry that StoreEntryPropagated returns replaces inputEntry. The
+                        // text printed below is therefore the entry as the store produced it, not
+                        // the one built from the form.
+                        (_, inputEntry) = await StoreEntryPropagated(inputEntry, the_text_window);
 
                         // The entry is formatted into text while verbose is true, and the caller's
                         // setting is put back afterwards so later output keeps its usual level.

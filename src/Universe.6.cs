@@ -500,7 +500,11 @@ namespace Garredex
                         {
                             if (RetrieveEntryNumber_2(anEntryNumber, ref anEntry, ref entryStatusPosition))
                             {
-                                DisplayEntryConnections(anEntry, connection_type_char, the_text_window);
+                                (_, StringBuilder the_entry_string) = await DisplayEntryConnectionsA(anEntry, connection_type_char, the_text_window);
+                                the_text_window.AppendText($"\n{anEntry}\n");
+                                the_text_window.AppendText($"{the_entry_string}");
+                                the_text_window.Focus();
+                                the_text_window.Select(the_text_window.Text.Length, 0);
                             }
                             else
                             {

@@ -348,7 +348,7 @@ namespace Garredex
                                 if (line_number == 1)
                                 {
                                     HeaderLineFields.Clear();
-                                    for (int i = 0; i < Count<string>(InputLineFields); i++)
+                                    for (int i = 0; i < Enumerable.Count<string>(InputLineFields); i++)
                                     {
                                         HeaderLineFields.Add(InputLineFields[i]);
                                     }
@@ -356,7 +356,7 @@ namespace Garredex
                                 else
                                 {
                                     DataLineFields.Clear();
-                                    for (int i = 0; i < Count<string>(InputLineFields); i++)
+                                    for (int i = 0; i < Enumerable.Count<string>(InputLineFields); i++)
                                     {
                                         DataLineFields.Add(InputLineFields[i]);
                                         // The parser always returns at least one field, so every
@@ -372,11 +372,11 @@ namespace Garredex
                                     // Every data line must have as many fields as the header.
                                     // Entries stored from earlier lines stay in the file after
                                     // this abort.
-                                    if (Count<string>(HeaderLineFields) != Count<string>(DataLineFields))
+                                    if (Enumerable.Count<string>(HeaderLineFields) != Enumerable.Count<string>(DataLineFields))
                                     {
                                         MessageBox.Show($"Invalid Data Line or Header Line at line # {line_number} . " +
-                                            $"The number of fields in the Header Line {Count<string>(HeaderLineFields)} " +
-                                            $"must = the number of fields in the Data Line {Count<string>(DataLineFields)}.",
+                                            $"The number of fields in the Header Line {Enumerable.Count<string>(HeaderLineFields)} " +
+                                            $"must = the number of fields in the Data Line {Enumerable.Count<string>(DataLineFields)}.",
                                             "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
                                         return -1;
                                     }
@@ -389,17 +389,17 @@ namespace Garredex
 
                                     // test for imported entry names:
                                     List<string> pieces = HeaderLineFields[0].Split(' ').ToList();
-                                    for (int i = 0; i < Count<string>(pieces); i++)
+                                    for (int i = 0; i < Enumerable.Count<string>(pieces); i++)
                                     {
                                         pieces[i] = pieces[i].Trim(' ');
                                     }
-                                    if (pieces[0].ToLower() == "entry" && pieces[1].ToLower() == "number"
-                                        && Count<string>(pieces) == 2)
+                                    if (Enumerable.Count<string>(pieces) == 2 && pieces[0].ToLower() == "entry"
+                                        && pieces[1].ToLower() == "number")
                                     {
                                         importing_entry_names = true;
                                     }
 
-                                    for (int i = 0; i < Count<string>(DataLineFields); i++)
+                                    for (int i = 0; i < Enumerable.Count<string>(DataLineFields); i++)
                                     {
                                         if (i == 0 & importing_entry_names)
                                         {
