@@ -16,7 +16,7 @@ namespace Garredex
 		/// false when the text is not a whole number, is zero or negative, or names no active
 		/// entry. The user is always told why by a message box.
 		/// </summary>
-		public async Task<(bool entryExists, long entryNumberToEdit, Entry EntryToEdit, long entryStatusAttributePosition)> GetEditEntryNumber(EditEntryNumberWindow EditEntryNumberWindow1, TextBox the_text_window)
+		public async Task<(bool result, long entryNumber, Entry EntryToEdit, long entryStatusAttributePosition)> GetEditEntryNumber(EditEntryNumberWindow EditEntryNumberWindow1, TextBox the_text_window)
 		{
 			Entry EntryToEdit = new Entry();
 			long entryStatusAttributePosition = 0;
