@@ -110,4 +110,28 @@ public class UniverseTests : IDisposable
         Assert.True(new_position > status_position);
         Assert.Equal("Tank", Lookup(2).Item2.EntryName);
     }
+
+    [Fact]
+    public void CreateReplacesAnyFileAndReportsFailure()
+    {
+        universe.StoreAnEntrySimple_1(MakeEntry(1, "Pump"));
+        universe.GetNewEntryNumber();
+        universe.stream_close_free_up();
+        universe.stream_close_free_up();
+        new Universe().stream_close_free_up();
+
+        Assert.Equal(0, universe.Create(0, file_path_and_name));
+        universe.stream_create();
+        Assert.Equal(1, universe.OnlyReadNextEntryNumber());
+        Assert.False(Lookup(1).Item1);
+        Assert.True(universe.Create(0, Path.Combine(file_path_and_name, "no_such_folder", "x.daj")) < 0);
+    }
+
+    [Fact]
+    public void ExportFieldsAreQuotedOnlyWhenTheyHoldQuotesOrCommas()
+    {
+        Entry anEntry = new Entry();
+        Assert.Equal(("plain", "\"3,5\"", "\"a\"\"b\""),
+            (anEntry.ExportStringPrep("plain"), anEntry.ExportStringPrep("3,5"), anEntry.ExportStringPrep("a\"b")));
+    }
 }
