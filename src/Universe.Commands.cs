@@ -196,6 +196,7 @@ namespace Garredex
                 the_text_window.AppendText("Invalid numeric value.\n");
                 return -1;
             }
+            the_text_window.AppendText($"\nThe last {number_of_entries} Entries in the {UniverseName} Universe:\n");
             try
             {
                 await PrintEntries(GatherEntries('a').OrderByDescending(x => x.EntryNumber).Take(number_of_entries), the_text_window, () => false);
