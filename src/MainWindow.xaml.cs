@@ -749,7 +749,9 @@ namespace Garredex
    
         private async void addEntryClick(object sender, RoutedEventArgs e)
         {
+            Utilities.key_control = true;
             await Universe2.AddEntryToUniverse(the_text_window);
+            Utilities.key_control = false;
             the_text_window.Focus();
             the_text_window.Select(the_text_window.Text.Length, 0);
             CloseChildWindows();
@@ -1620,7 +1622,9 @@ namespace Garredex
 
         private async void editEntryClick(object sender, RoutedEventArgs e)
         {
+            Utilities.key_control = true;
             await Universe2.EditAnEntry(the_text_window);
+            Utilities.key_control = false;
             e.Handled = true;
         }
 
@@ -1863,7 +1867,9 @@ namespace Garredex
         {
             string the_extension = "Explode";
             DisableEntriesPartOfMenu();
+            Utilities.key_control = true;
             await Universe2.ConnectionGetter(the_extension, 'x', the_text_window);
+            Utilities.key_control = false;
             EnableEntriesPartOfMenu();
             e.Handled = true;
         }
@@ -1930,7 +1936,9 @@ namespace Garredex
         {
             string the_extension = "Implode";
             DisableEntriesPartOfMenu();
+            Utilities.key_control = true;
             await Universe2.ConnectionGetter(the_extension, 'i', the_text_window);
+            Utilities.key_control = false;
             EnableEntriesPartOfMenu();
             e.Handled = true;
         }
@@ -1997,7 +2005,9 @@ namespace Garredex
         {
             string the_extension = "Flat Track";
             DisableEntriesPartOfMenu();
+            Utilities.key_control = true;
             await Universe2.ConnectionGetter(the_extension, 'f', the_text_window);
+            Utilities.key_control = false;
             EnableEntriesPartOfMenu();
             e.Handled = true;
         }
@@ -2065,7 +2075,9 @@ namespace Garredex
         {
             string the_extension = "Custom Track";
             DisableEntriesPartOfMenu();
+            Utilities.key_control = true;
             await Universe2.ConnectionGetter(the_extension, 'c', the_text_window);
+            Utilities.key_control = false;
             EnableEntriesPartOfMenu();
             e.Handled = true;
         }
