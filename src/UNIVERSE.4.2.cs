@@ -120,7 +120,7 @@ namespace Garredex
 			bool first_line_has_been_created = false;
 
 			string SingleLineFromTheFile = "";
-			StreamReader sr = new StreamReader(file_path_and_name);
+			using StreamReader sr = new StreamReader(file_path_and_name);
 			// This counts every line including the header, so the shown total subtracts one.
 			number_of_lines_in_file = File.ReadLines(file_path_and_name).Count();
 
@@ -241,7 +241,7 @@ namespace Garredex
 									// then as a number, and otherwise kept as text.
 									for (int i = 3; i < value_string_list.Count(); i++)
 									{
-										if (DateTime.TryParseExact(value_string_list[i], "M/d/yyyy H:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result))
+										if (DateTime.TryParseExact(value_string_list[i], ["M/d/yyyy h:mm:ss tt", "M/d/yyyy H:mm:ss"], CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result))
 										{
 											string s1 = header_string_list[i];
 											TheEntry.theComponents.Add(new TheDateTime(s1, result.Ticks));
@@ -255,7 +255,7 @@ namespace Garredex
 											// "Weight 12.5 kg" under "Mass Units". This skips past
 											// the units column.
 											i++;
-											if (header_string_list[i].ToLower() != "units")
+											if (i >= header_string_list.Count || header_string_list[i].ToLower() != "units")
 											{
 												MessageBox.Show($"Header Line must contain the word \"Units\" above the Numeric Value units.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
 												return -1;

@@ -371,6 +371,10 @@ namespace Garredex
             }
             catch (Exception ex)
             {
+                UniverseToDefrag.stream_close_free_up();
+
+                stream_close_free_up();
+
                 the_text_window.AppendText("Problem during DeFrag Universe operation.\n"
                                 + "MAY BE A CORRUPTED UNIVERSE FILE.\n"
                                 + $"{ex}\n");
@@ -404,7 +408,7 @@ namespace Garredex
 
             // The file is counted once here and then read again line by line. The header line is
             // excluded from the count printed below (total_lines - 1).
-            StreamReader import_file = new(file_path_and_name);
+            using StreamReader import_file = new(file_path_and_name);
             // Read all lines from the file and get a count
             int total_lines = File.ReadLines(file_path_and_name).Count();
 
@@ -590,8 +594,15 @@ namespace Garredex
 
                                             DataEntry.EntryName = DataLineFields[i];
 
+                                            // Column 0 keeps its place in ColumnDefinition, so the
+                                            // types stay aligned with the data columns.
+                                            if (line_number == 2)
+                                            {
+                                                ColumnDefinition.Add("Entry Name");
+                                            }
+
                                         }
-                                        else if (DateTime.TryParse(DataLineFields[i], out DateTime dt))
+                                        else if (!decimal.TryParse(DataLineFields[i], out _) && DateTime.TryParse(DataLineFields[i], out DateTime dt))
                                         {
 
                                             // Types are recorded from line 2 in column order. From
@@ -841,8 +852,8 @@ namespace Garredex
                 }
             }
 
-            // Add last word
-            InputLineFields.Add(word);
+            // Add last word (empty when the line ends with a comma)
+            InputLineFields.Add(add_field_flag ? "" : word);
 
             return InputLineFields;
 

@@ -44,7 +44,7 @@ namespace Garredex
             string one_line;
 
             // First, we need to know (and report) how many lines there are:
-            StreamReader file_reader = new StreamReader(file_path_and_name);
+            using StreamReader file_reader = new StreamReader(file_path_and_name);
             // A separate pass over the file counts the lines up front, so the total can be
             // reported and used for the percentage below.
             number_of_lines = File.ReadLines(file_path_and_name).Count();
@@ -155,9 +155,10 @@ namespace Garredex
                             // becomes one component, named by the header in the same column.
                             for (int i = 3; i < striped_line_2.Count; i++)
                             {
-                                // The exact date pattern is tried first, so a matching date never
+                                // The exact date patterns (12-hour with AM/PM, or 24-hour as the
+                                // export writes it) are tried first, so a matching date never
                                 // reaches the number or text checks.
-                                if (System.DateTime.TryParseExact(striped_line_2[i], "M/d/yyyy H:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime theTime))
+                                if (System.DateTime.TryParseExact(striped_line_2[i], ["M/d/yyyy h:mm:ss tt", "M/d/yyyy H:mm:ss"], CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime theTime))
                                 {
                                     the_header = striped_line_1[i];
                                     entry.theComponents.Add(new TheDateTime(the_header, theTime.Ticks));
@@ -172,7 +173,7 @@ namespace Garredex
                                     // component named Weight holding 12.5 and kg. The loop's own
                                     // increment then moves past the units column.
                                     i = i + 1;
-                                    if (striped_line_1[i].ToLower() == "units")
+                                    if (i < striped_line_1.Count && striped_line_1[i].ToLower() == "units")
                                     {
                                         entry.theComponents.Add(new NumericData(the_header, amount, striped_line_2[i]));
                                         entry.NumberOfComponents += 1;

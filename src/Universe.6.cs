@@ -548,9 +548,9 @@ namespace Garredex
                             {
                                 bool sv = Utilities.verbose;
                                 Utilities.verbose = false;
-                                Utilities.verbose = sv;
                                 (_, the_entry_string) = await DisplayEntryConnectionsA(anEntry, connection_type_char, the_text_window);
                                 the_text_window.AppendText($"\n{anEntry}\n");
+                                Utilities.verbose = sv;
                                 the_text_window.AppendText($"{the_entry_string}");
                                 the_text_window.Focus();
                                 the_text_window.Select(the_text_window.Text.Length, 0);

@@ -549,10 +549,10 @@ partial class Universe
                         {
                             var verbo = Utilities.verbose;
                             Utilities.verbose = false;
-                            Utilities.verbose = verbo;
                             // Only the text part of the returned tuple is used.
                             ConnectionDataString = (await DisplayEntryConnectionsA(anEntry, connection_type_char, the_text_window)).Item2;
                             the_text_window.AppendText($"\n{anEntry}\n");
+                            Utilities.verbose = verbo;
                             the_text_window.AppendText($"{ConnectionDataString}");
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);

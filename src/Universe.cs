@@ -256,6 +256,8 @@ namespace Garredex
             }
             catch (Exception ex)
             {
+                UniverseToDefrag.stream_close_free_up();
+                stream_close_free_up();
                 the_text_window.AppendText($"Problem during DeFrag Universe operation.\n"
                     + $"MAY BE A CORRUPTED UNIVERSE FILE.\n{ex}\n");
                 return -3;
@@ -284,7 +286,7 @@ namespace Garredex
             decimal decimal_value = 0.0m;
             bool print_flag = false;
 
-            StreamReader import_file = new StreamReader(file_path_and_name);
+            using StreamReader import_file = new StreamReader(file_path_and_name);
 
             // get the total lines:
             long total_lines = File.ReadLines(file_path_and_name).Count();
@@ -413,7 +415,8 @@ namespace Garredex
                                             }
                                         }
                                         else
-                                        if (DateTime.TryParse(DataLineFields[i], out DateTime dt_value))
+                                        if (!decimal.TryParse(DataLineFields[i], out _) &&
+                                            DateTime.TryParse(DataLineFields[i], out DateTime dt_value))
                                         {
                                             if (line_number > 2 &&
                                                 ColumnDefinition[i] != "Date-Time")
@@ -605,9 +608,9 @@ namespace Garredex
                     continue;
                 }
             }
-            // The last field is added here because no comma follows it. An empty line still yields
-            // one empty field.
-            InputLineFields.Add(newfield);
+            // The last field is added here because no comma follows it. An empty line, or a comma
+            // at the end of the line, yields one empty field.
+            InputLineFields.Add(makeanewprobablynull ? "" : newfield);
             return InputLineFields;
         }
         /// <summary>
