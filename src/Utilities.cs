@@ -118,11 +118,12 @@ namespace Garredex
 
                 char response = 'x';
                 // Only the first character of the answer counts, in either letter case. Anything
-                // else repeats the question.
+                // else, an empty answer included, repeats the question; end of input quits.
                 while (response != 'W' && response != 'E' && response != 'Q')
                 {
                     Console.WriteLine("Enter W to over-write (destroy) the existing file), E to enter a different file name, or Q to quit:");
-                    response = Char.ToUpper(Console.ReadLine()[0]);
+                    string answer = Console.ReadLine() ?? "Q";
+                    response = answer.Length == 0 ? ' ' : Char.ToUpper(answer[0]);
                 }
                 if (response == 'Q')
                 {
@@ -140,8 +141,9 @@ namespace Garredex
                     file_path_and_name = Console.ReadLine() ?? file_path_and_name;
                 }
             }
-            // Write this record to disk, which will create the file if it didn't already exist.
-            using (System.IO.FileStream stream_1 = new System.IO.FileStream(file_path_and_name, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite))
+            // Write this record to disk, which will create the file if it didn't already exist and
+            // empty it if it did.
+            using (System.IO.FileStream stream_1 = new System.IO.FileStream(file_path_and_name, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
             {
                 using (System.IO.BinaryWriter write_access_1 = new System.IO.BinaryWriter(stream_1))
                 {
@@ -176,7 +178,7 @@ namespace Garredex
             {
                 try
                 {
-                    using (System.IO.FileStream stream_1 = new System.IO.FileStream(file_path_and_name, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite))
+                    using (System.IO.FileStream stream_1 = new System.IO.FileStream(file_path_and_name, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
                     {
                         using (System.IO.BinaryWriter write_access_1 = new System.IO.BinaryWriter(stream_1))
                         {
