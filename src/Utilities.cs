@@ -62,12 +62,12 @@ namespace Garredex
         }
 
         /// <summary>
-        /// Only the first character is kept, and an empty line gives '\0'.
+        /// Only the first character is kept, and an empty line or end of input gives '\0'.
         /// </summary>
         public static void GetChar(ref char theChar)
         {
             string? userInput = Console.ReadLine();
-            if (userInput.Length == 0) { theChar = '\0'; return; }
+            if (string.IsNullOrEmpty(userInput)) { theChar = '\0'; return; }
             theChar = userInput[0];
         }
         /// <summary>
@@ -264,9 +264,9 @@ namespace Garredex
                     the_text_window.AppendText("\nCulture-invariant 24 hour time format is used; for example, to enter July 12, 2021 at 1:45PM and 32 seconds, you enter 07/12/2021 13:45:32\nYou can omit seconds by entering just 07/12/2021 13:45\nAnd you can omit time if you just want to enter the date by entering just 07/12/2021\nAlso, you can enter just the time, and the date will be assumed as today's date at the time entered; for example, if today is September 18, 2021 and you enter just the time as 14:45 without entering the date, it will be recorded as 9/18/2021 14:45\n\n");
                     continue;
                 }
-                // TryParse uses the current culture, while the echo uses the fixed invariant
-                // format. The parsed value is only shown, and the caller receives just 0.
-                if (System.DateTime.TryParse(temp_date, out DateTime theTime))
+                // TryParse and the echo both use the fixed invariant format. The parsed value is
+                // only shown, and the caller receives just 0.
+                if (System.DateTime.TryParse(temp_date, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime theTime))
                 {
                     the_text_window.AppendText($"Date information entered: {temp_date}\nDate recorded: {theTime.ToString("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)}\n");
                     the_text_window.Focus();
