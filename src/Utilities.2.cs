@@ -142,9 +142,9 @@ namespace Garredex
             }
 
 
-            // OpenOrCreate does not truncate, so when W chose overwrite, bytes past the short
-            // header from the old file remain after it.
-            using (FileStream fs1 = new(file_path_and_name, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+            // Create empties an existing file, so when W chose overwrite no bytes of the old file
+            // remain after the short header.
+            using (FileStream fs1 = new(file_path_and_name, FileMode.Create, FileAccess.ReadWrite))
             {
                 using (BinaryWriter writer1 = new(fs1))
                 {
@@ -164,8 +164,8 @@ namespace Garredex
 
 
         /// <summary>
-        /// Mode 2 takes neither branch that writes, so it goes to the invalid-mode abort just like
-        /// any unknown mode value.
+        /// Mode 2 behaves as mode 0: an existing file is reported and left untouched. Any unknown
+        /// mode value goes to the invalid-mode abort.
         /// </summary>
         public static short GenericFileCreator_2(string file_path_and_name, short mode)
         // 0 = Normal, 1 = Overwrite Yes (don't ask), 2 = Overwrite No (don't ask)
@@ -174,19 +174,19 @@ namespace Garredex
         // -1 -> Something else went wrong
         // Mandatory -- must write non-empty file because empty binary file can't be read
         {
-            // In mode 0 an existing file is reported and left untouched; the caller decides what
-            // to do with return value 1.
-            if (mode == 0 && File.Exists(file_path_and_name))
+            // In modes 0 and 2 an existing file is reported and left untouched; the caller decides
+            // what to do with return value 1.
+            if ((mode == 0 || mode == 2) && File.Exists(file_path_and_name))
             {
                 return 1;
             }
-            else if (mode == 1 || mode == 0 && !File.Exists(file_path_and_name))
+            else if (mode == 1 || (mode == 0 || mode == 2) && !File.Exists(file_path_and_name))
             {
                 // A FileNotFoundException falls through to return 0, so the caller gets success
                 // even though nothing was written.
                 try
                 {
-                    using FileStream fs1 = new(file_path_and_name, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                    using FileStream fs1 = new(file_path_and_name, FileMode.Create, FileAccess.ReadWrite);
                     using BinaryWriter writer1 = new(fs1);
 
                     string text_string = "xyz";
@@ -295,9 +295,9 @@ namespace Garredex
                     the_text_window.AppendText("\nCulture-invariant 24 hour time format is used; for example, to enter July 12, 2021 at 1:45PM and 32 seconds, you enter 07/12/2021 13:45:32\nYou can omit seconds by entering just 07/12/2021 13:45\nAnd you can omit time if you just want to enter the date by entering just 07/12/2021\nAlso, you can enter just the time, and the date will be assumed as today's date at the time entered; for example, if today is September 18, 2021 and you enter just the time as 14:45 without entering the date, it will be recorded as 9/18/2021 14:45\n\n");
                     continue;
                 }
-                // TryParse uses the current culture, so the accepted day and month order depends
-                // on the machine even though the echo uses the invariant format.
-                if (DateTime.TryParse(data_input, out DateTime result))
+                // TryParse uses the invariant format, as the help and the echo do, so the accepted
+                // day and month order does not depend on the machine.
+                if (DateTime.TryParse(data_input, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime result))
                 {
                     the_text_window.AppendText($"Date information entered: {data_input}\nDate recorded: {result.ToString("M/d/yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}\n");
                     the_text_window.Focus();
