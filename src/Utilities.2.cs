@@ -61,9 +61,9 @@ namespace Garredex
         // Fetch console input and return its first character ('\0' if empty)
         {
             string userInput = Console.ReadLine();
-            // An empty line gives the null character so the caller can tell it apart from a typed
-            // character.
-            if (userInput.Length == 0) { theChar = '\0'; return; }
+            // An empty line or end of input gives the null character so the caller can tell it
+            // apart from a typed character.
+            if (string.IsNullOrEmpty(userInput)) { theChar = '\0'; return; }
             else theChar = userInput[0];
         }
         public static void GetString(ref string theString)
