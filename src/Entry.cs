@@ -499,9 +499,9 @@ the_text_window.AppendText ("\nCulture-invariant 24 hour time format is used; fo
 }
 else
 {
-// TryParse uses the current culture, while feedback and stored output use the invariant M/d/yyyy
-// H:mm:ss format; for example 07/12/2021 13:45 is echoed as 7/12/2021 13:45:00.
-if (DateTime.TryParse(manual_dt, out boomerang_date))
+// TryParse, feedback and stored output all use the invariant M/d/yyyy H:mm:ss format; for example
+// 07/12/2021 13:45 is echoed as 7/12/2021 13:45:00.
+if (DateTime.TryParse(manual_dt, CultureInfo.InvariantCulture, DateTimeStyles.None, out boomerang_date))
 {
 //Give feedback to user
 the_text_window.AppendText ("Date information entered: " + manual_dt + "\nDate recorded: " + boomerang_date.ToString("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)
@@ -2066,8 +2066,8 @@ return true;
 //Generate a CSV header portion of the entry information
     public String HeaderToCSV(TextBox the_text_window, String file_path_and_name)
 {
-// The three fixed columns are separated by commas while component columns use tabs.
-String entry_export_string = "Entry Number,Entry Name,Fast-Find,";
+// The three fixed columns are separated by tabs, as the component columns are.
+String entry_export_string = "Entry Number" + (char) 9 + "Entry Name" + (char) 9 + "Fast-Find" + (char) 9;
 
 String scrubby;
 
@@ -2208,7 +2208,7 @@ String fastfind_scrubby;
 fastfind_scrubby = FastFind;
 fastfind_scrubby = Regex.Replace (fastfind_scrubby, @"([\r\n]|[\t])", "");
 
-// Fixed columns here use tabs, unlike the comma-separated fixed part of HeaderToCSV.
+// Fixed columns here use tabs, as the fixed part of HeaderToCSV does.
 entry_export_string = $"{EntryNumber}" + (char) 9 + $"{scrubby}" + (char)  9 + $"{fastfind_scrubby}" + (char) 9;
 
 
