@@ -2293,9 +2293,9 @@ if (numeric_item != null)
 scrubby = numeric_item.Units;
 scrubby = ExportStringPrep(scrubby);
 
-    // The numeric value is not run through ExportStringPrep, so its text comes from the current
-    // culture's decimal formatting.
-    entry_export_string += $"{numeric_item.NumericValue}" + "," + scrubby + ",";
+    // The numeric value keeps the current culture's decimal formatting and goes through
+    // ExportStringPrep, so a decimal comma is quoted and stays in its column.
+    entry_export_string += ExportStringPrep($"{numeric_item.NumericValue}") + "," + scrubby + ",";
 }
 else
 {
