@@ -62,12 +62,12 @@ namespace Garredex
         }
 
         /// <summary>
-        /// Only the first character is kept, and an empty line gives '\0'.
+        /// Only the first character is kept, and an empty line or end of input gives '\0'.
         /// </summary>
         public static void GetChar(ref char theChar)
         {
             string? userInput = Console.ReadLine();
-            if (userInput.Length == 0) { theChar = '\0'; return; }
+            if (string.IsNullOrEmpty(userInput)) { theChar = '\0'; return; }
             theChar = userInput[0];
         }
         /// <summary>
@@ -118,11 +118,12 @@ namespace Garredex
 
                 char response = 'x';
                 // Only the first character of the answer counts, in either letter case. Anything
-                // else repeats the question.
+                // else, an empty answer included, repeats the question; end of input quits.
                 while (response != 'W' && response != 'E' && response != 'Q')
                 {
                     Console.WriteLine("Enter W to over-write (destroy) the existing file), E to enter a different file name, or Q to quit:");
-                    response = Char.ToUpper(Console.ReadLine()[0]);
+                    string answer = Console.ReadLine() ?? "Q";
+                    response = answer.Length == 0 ? ' ' : Char.ToUpper(answer[0]);
                 }
                 if (response == 'Q')
                 {
@@ -140,8 +141,9 @@ namespace Garredex
                     file_path_and_name = Console.ReadLine() ?? file_path_and_name;
                 }
             }
-            // Write this record to disk, which will create the file if it didn't already exist.
-            using (System.IO.FileStream stream_1 = new System.IO.FileStream(file_path_and_name, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite))
+            // Write this record to disk, which will create the file if it didn't already exist and
+            // empty it if it did.
+            using (System.IO.FileStream stream_1 = new System.IO.FileStream(file_path_and_name, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
             {
                 using (System.IO.BinaryWriter write_access_1 = new System.IO.BinaryWriter(stream_1))
                 {
@@ -176,7 +178,7 @@ namespace Garredex
             {
                 try
                 {
-                    using (System.IO.FileStream stream_1 = new System.IO.FileStream(file_path_and_name, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite))
+                    using (System.IO.FileStream stream_1 = new System.IO.FileStream(file_path_and_name, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
                     {
                         using (System.IO.BinaryWriter write_access_1 = new System.IO.BinaryWriter(stream_1))
                         {
@@ -262,9 +264,9 @@ namespace Garredex
                     the_text_window.AppendText("\nCulture-invariant 24 hour time format is used; for example, to enter July 12, 2021 at 1:45PM and 32 seconds, you enter 07/12/2021 13:45:32\nYou can omit seconds by entering just 07/12/2021 13:45\nAnd you can omit time if you just want to enter the date by entering just 07/12/2021\nAlso, you can enter just the time, and the date will be assumed as today's date at the time entered; for example, if today is September 18, 2021 and you enter just the time as 14:45 without entering the date, it will be recorded as 9/18/2021 14:45\n\n");
                     continue;
                 }
-                // TryParse uses the current culture, while the echo uses the fixed invariant
-                // format. The parsed value is only shown, and the caller receives just 0.
-                if (System.DateTime.TryParse(temp_date, out DateTime theTime))
+                // TryParse and the echo both use the fixed invariant format. The parsed value is
+                // only shown, and the caller receives just 0.
+                if (System.DateTime.TryParse(temp_date, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime theTime))
                 {
                     the_text_window.AppendText($"Date information entered: {temp_date}\nDate recorded: {theTime.ToString("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)}\n");
                     the_text_window.Focus();
