@@ -441,12 +441,12 @@ namespace Garredex
             numericName.IsEditable = true;
             numericName.ItemsSource = numericNameList;
 
+            numericName.SelectedIndex = -1;
             if (isEditing == true)
             {
                 numericName.Text = theNumericName;
             }
 
-            numericName.SelectedIndex = -1;
 
 
 
@@ -460,13 +460,13 @@ namespace Garredex
             numericValue.Name = "numericValue";
             numericValue.IsEditable = true;
             numericValue.ItemsSource = numericValueList;
+            numericValue.SelectedIndex = -1;
             if (isEditing == true)
             {
                 // decimal.ToString uses the current culture, so the decimal separator shown
                 // depends on the user's settings. For example, 2.5 may appear as "2,5".
                 numericValue.Text = theNumericValue.ToString();
             }
-            numericValue.SelectedIndex = -1;
 
 
             // Create an input box
@@ -479,11 +479,11 @@ namespace Garredex
             numericUnits.Name = "numericUnits";
             numericUnits.IsEditable = true;
             numericUnits.ItemsSource = numericUnitsList;
+            numericUnits.SelectedIndex = -1;
             if (isEditing == true)
             {
                 numericUnits.Text = theNumericUnits;
             }
-            numericUnits.SelectedIndex = -1;
 
             #endregion
 
@@ -664,12 +664,12 @@ namespace Garredex
             textNameText.FontSize = 20;
             textNameText.Foreground = new SolidColorBrush(Colors.Black);
             textNameText.Name = "comboBoxTextName";
+            textNameText.SelectedIndex = -1;
             if (isEditing == true)
             {
                 textNameText.Text = theComponentName;
             }
 
-            textNameText.SelectedIndex = -1;
 
 
 
@@ -895,11 +895,11 @@ namespace Garredex
             dateTimeName.Name = "DateTimeName";
             dateTimeName.IsEditable = true;
             dateTimeName.ItemsSource = dateTimeNameList;
+            dateTimeName.SelectedIndex = -1;
             if (isEditing == true)
             {
                 dateTimeName.Text = DateTimeName;
             }
-            dateTimeName.SelectedIndex = -1;
 
 
 
@@ -911,13 +911,13 @@ namespace Garredex
             dateTimeValue.HorizontalAlignment = HorizontalAlignment.Stretch;
             dateTimeValue.IsEditable = true;
             dateTimeValue.ItemsSource = dateTimeValueList;
+            dateTimeValue.SelectedIndex = -1;
             if (isEditing == true)
             {
                 // When not editing, dt is default(DateTime) and is never shown. When editing, it
                 // is written with the current culture's format.
                 dateTimeValue.Text = dt.ToString();
             }
-            dateTimeValue.SelectedIndex = -1;
 
 
 
@@ -1110,13 +1110,13 @@ namespace Garredex
             ExplodeTo.FontSize = 20;
             ExplodeTo.Foreground = new SolidColorBrush(Colors.Black);
             ExplodeTo.Name = "ExplodeToThisEntryNum";
+            ExplodeTo.SelectedIndex = -1;
             if (isEditing == true)
             {
                 // A long is written in invariant digits with no grouping, for example 12345.
                 ExplodeTo.Text = connectedEntryNumber.ToString();
             }
 
-            ExplodeTo.SelectedIndex = -1;
 
 
 
@@ -1133,12 +1133,12 @@ namespace Garredex
             ExplodeRefDes.IsEditable = true;
             // Get the list ready for autofill.
             ExplodeRefDes.ItemsSource = ExplodeRefDesList;
+            ExplodeRefDes.SelectedIndex = -1;
             if (isEditing == true)
             {
                 ExplodeRefDes.Text = theReferenceDesignator;
             }
 
-            ExplodeRefDes.SelectedIndex = -1;
 
 
 
@@ -1325,13 +1325,13 @@ namespace Garredex
             ImplodeTo.FontSize = 20;
             ImplodeTo.Foreground = new SolidColorBrush(Colors.Black);
             ImplodeTo.Name = "ImplodeToThisEntryNum";
+            ImplodeTo.SelectedIndex = -1;
             if (isEditing == true)
             {
                 ImplodeTo.Text = connectedEntryNumber.ToString();
             }
 
 
-            ImplodeTo.SelectedIndex = -1;
 
 
 
@@ -1348,12 +1348,12 @@ namespace Garredex
             ImplodeRefDes.IsEditable = true;
             // Get the list ready for autofill.
             ImplodeRefDes.ItemsSource = ImplodeRefDesList;
+            ImplodeRefDes.SelectedIndex = -1;
             if (isEditing == true)
             {
                 ImplodeRefDes.Text = theReferenceDesignator;
             }
 
-            ImplodeRefDes.SelectedIndex = -1;
 
 
 
@@ -1540,12 +1540,12 @@ namespace Garredex
             FlatTrackTo.FontSize = 20;
             FlatTrackTo.Foreground = new SolidColorBrush(Colors.Black);
             FlatTrackTo.Name = "FlatTrackToThisEntryNum";
+            FlatTrackTo.SelectedIndex = -1;
             if (isEditing == true)
             {
                 FlatTrackTo.Text = connectedEntryNumber.ToString();
             }
 
-            FlatTrackTo.SelectedIndex = -1;
 
 
 
@@ -1562,12 +1562,12 @@ namespace Garredex
             FlatTrackRefDes.IsEditable = true;
             // Get the list ready for autofill.
             FlatTrackRefDes.ItemsSource = FlatTrackRefDesList;
+            FlatTrackRefDes.SelectedIndex = -1;
             if (isEditing == true)
             {
                 FlatTrackRefDes.Text = theRefDes;
             }
 
-            FlatTrackRefDes.SelectedIndex = -1;
 
 
 
