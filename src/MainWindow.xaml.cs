@@ -1795,6 +1795,8 @@ namespace Garredex
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                Utilities.key_control = false;
+                EnableEntriesPartOfMenu();
                 return;
             }
             the_text_window.Focus();
@@ -2102,25 +2104,25 @@ namespace Garredex
                 }
                 catch (UnauthorizedAccessException ex)
                 {
-                    // Every failure path re-enables the menu before returning, since the normal
-                    // path at the end is skipped.
+                    // Every failure path clears the Enter routing and re-enables the menu before
+                    // returning, since the normal path at the end is skipped.
                     MessageBox.Show($"Access denied by Operating System because of I/O Error or Security Error. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (System.IO.FileNotFoundException ex)
                 {
                     MessageBox.Show($"File not found problem. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (System.IO.IOException ex)
                 {
                     MessageBox.Show($"I/O Error Occurred. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Information);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show($"General Acces Abort. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
             }
             else { MessageBox.Show("Import Data function cancelled....", "Cancel Import", MessageBoxButton.OK, MessageBoxImage.Warning); EnableEntriesPartOfMenu(); return; }
@@ -2160,22 +2162,22 @@ namespace Garredex
                 catch (UnauthorizedAccessException ex)
                 {
                     MessageBox.Show($"Access denied by Operating System because of I/O Error or Security Error. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (System.IO.FileNotFoundException ex)
                 {
                     MessageBox.Show($"File not found problem. Details: {ex}", "Data Export Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (System.IO.IOException ex)
                 {
                     MessageBox.Show($"I/O Error Occurred. Details: {ex}", "Data Export Aborted", MessageBoxButton.OK, MessageBoxImage.Information);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show($"General Acces Abort. Details: {ex}", "Data Export Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
             }
             else { MessageBox.Show("Export Data function cancelled....", "Cancel Export", MessageBoxButton.OK, MessageBoxImage.Warning); EnableEntriesPartOfMenu(); return; }
