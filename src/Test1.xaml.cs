@@ -15,12 +15,13 @@ namespace Garredex
             InitializeComponent();
             var Drinks = new[] { "Coke", "Pepsi", "Mountain Dew" };
             this.ExampleComboBox.ItemsSource = Drinks;
-            // The timer is held only by this local; the first tick comes one second after Start,
-            // so the text block stays empty until then.
+            // The timer is held only by this local and is stopped when the window closes; the
+            // first tick comes one second after Start, so the text block stays empty until then.
             DispatcherTimer RealTime = new DispatcherTimer();
             RealTime.Tick += new EventHandler(UpdateTimer_Tick);
             RealTime.Interval = TimeSpan.FromSeconds(1);
             RealTime.Start();
+            this.Closed += (sender, e) => RealTime.Stop();
         }
 
         void UpdateTimer_Tick(object sender, EventArgs e)
