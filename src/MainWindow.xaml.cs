@@ -312,8 +312,9 @@ namespace Garredex
 
         /// <summary>
         /// Enable and Disable toggle the same set of items so that a child dialog cannot start a
-        /// second operation while one is open. Save History and the two view toggles appear only in
-        /// the enable list.
+        /// second operation while one is open. Save History, Clear Screen and the two print-mode
+        /// toggles appear only in the enable list; the auto indicator is enabled only while verbose
+        /// is checked.
         /// </summary>
         private void EnableEntriesPartOfMenu()
         {
@@ -321,6 +322,7 @@ namespace Garredex
             createUniverse.IsEnabled = true;
             clearScreen.IsEnabled = true;
             printAllConnections.IsEnabled = true;
+            autoIndicatorMode.IsEnabled = printAllConnections.IsChecked == true;
             addEntry.IsEnabled = true;
             editEntry.IsEnabled = true;
             deleteEntry.IsEnabled = true;
