@@ -1558,12 +1558,12 @@ namespace Garredex
             e.Handled = true;
         }
 
-        private void showDeletedEntriesClick(object sender, RoutedEventArgs e)
+        private async void showDeletedEntriesClick(object sender, RoutedEventArgs e)
         {
             DisableEntriesPartOfMenu();
-            // Mode 2 prints deleted entries, and mode 1 prints all entries. This call is not
-            // awaited, so the menu is re-enabled before printing finishes.
-            Universe2.PrintAllEntriesInUniverse(2, the_text_window);
+            // Mode 2 prints deleted entries, and mode 1 prints all entries. The menu is
+            // re-enabled once printing finishes.
+            await Universe2.PrintAllEntriesInUniverse(2, the_text_window);
             EnableEntriesPartOfMenu();
             e.Handled = true;
         }
