@@ -2252,7 +2252,14 @@ namespace Garredex
             string tempHistory = the_text_window.Text;
             // WriteAllText replaces any existing file, and the dialog's overwrite prompt is the
             // only confirmation the user gets.
-            if (save_file_History.ShowDialog() == true) System.IO.File.WriteAllText(save_file_History.FileName, tempHistory);
+            try
+            {
+                if (save_file_History.ShowDialog() == true) System.IO.File.WriteAllText(save_file_History.FileName, tempHistory);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Save History Issue: " + ex.Message);
+            }
             e.Handled = true;
         }
 
