@@ -2302,8 +2302,8 @@ namespace Garredex
             DisableEntriesPartOfMenu();
             // Universe2 is passed by reference, so Defrag may replace the open data file object
             // that every later handler uses.
-            DefragUniverse.Defrag(ref Universe2, the_text_window);
-            the_text_window.AppendText("DeFrag operation completed.....\n");
+            short defragResult = DefragUniverse.Defrag(ref Universe2, the_text_window);
+            the_text_window.AppendText(defragResult == 0 ? "DeFrag operation completed.....\n" : "DeFrag operation aborted.....\n");
             the_text_window.Focus();
             the_text_window.Select(the_text_window.Text.Length, 0);
             EnableEntriesPartOfMenu();
