@@ -312,8 +312,9 @@ namespace Garredex
 
         /// <summary>
         /// Enable and Disable toggle the same set of items so that a child dialog cannot start a
-        /// second operation while one is open. Save History and the two view toggles appear only in
-        /// the enable list.
+        /// second operation while one is open. Save History, Clear Screen and the two print-mode
+        /// toggles appear only in the enable list; the auto indicator is enabled only while verbose
+        /// is checked.
         /// </summary>
         private void EnableEntriesPartOfMenu()
         {
@@ -321,6 +322,7 @@ namespace Garredex
             createUniverse.IsEnabled = true;
             clearScreen.IsEnabled = true;
             printAllConnections.IsEnabled = true;
+            autoIndicatorMode.IsEnabled = printAllConnections.IsChecked == true;
             addEntry.IsEnabled = true;
             editEntry.IsEnabled = true;
             deleteEntry.IsEnabled = true;
@@ -1556,12 +1558,12 @@ namespace Garredex
             e.Handled = true;
         }
 
-        private void showDeletedEntriesClick(object sender, RoutedEventArgs e)
+        private async void showDeletedEntriesClick(object sender, RoutedEventArgs e)
         {
             DisableEntriesPartOfMenu();
-            // Mode 2 prints deleted entries, and mode 1 prints all entries. This call is not
-            // awaited, so the menu is re-enabled before printing finishes.
-            Universe2.PrintAllEntriesInUniverse(2, the_text_window);
+            // Mode 2 prints deleted entries, and mode 1 prints all entries. The menu is
+            // re-enabled once printing finishes.
+            await Universe2.PrintAllEntriesInUniverse(2, the_text_window);
             EnableEntriesPartOfMenu();
             e.Handled = true;
         }
@@ -1795,6 +1797,8 @@ namespace Garredex
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                Utilities.key_control = false;
+                EnableEntriesPartOfMenu();
                 return;
             }
             the_text_window.Focus();
@@ -2102,25 +2106,25 @@ namespace Garredex
                 }
                 catch (UnauthorizedAccessException ex)
                 {
-                    // Every failure path re-enables the menu before returning, since the normal
-                    // path at the end is skipped.
+                    // Every failure path clears the Enter routing and re-enables the menu before
+                    // returning, since the normal path at the end is skipped.
                     MessageBox.Show($"Access denied by Operating System because of I/O Error or Security Error. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (System.IO.FileNotFoundException ex)
                 {
                     MessageBox.Show($"File not found problem. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (System.IO.IOException ex)
                 {
                     MessageBox.Show($"I/O Error Occurred. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Information);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show($"General Acces Abort. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
             }
             else { MessageBox.Show("Import Data function cancelled....", "Cancel Import", MessageBoxButton.OK, MessageBoxImage.Warning); EnableEntriesPartOfMenu(); return; }
@@ -2160,22 +2164,22 @@ namespace Garredex
                 catch (UnauthorizedAccessException ex)
                 {
                     MessageBox.Show($"Access denied by Operating System because of I/O Error or Security Error. Details: {ex}", "Data Import Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (System.IO.FileNotFoundException ex)
                 {
                     MessageBox.Show($"File not found problem. Details: {ex}", "Data Export Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (System.IO.IOException ex)
                 {
                     MessageBox.Show($"I/O Error Occurred. Details: {ex}", "Data Export Aborted", MessageBoxButton.OK, MessageBoxImage.Information);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show($"General Acces Abort. Details: {ex}", "Data Export Aborted", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    EnableEntriesPartOfMenu(); return;
+                    Utilities.key_control = false; EnableEntriesPartOfMenu(); return;
                 }
             }
             else { MessageBox.Show("Export Data function cancelled....", "Cancel Export", MessageBoxButton.OK, MessageBoxImage.Warning); EnableEntriesPartOfMenu(); return; }
@@ -2248,7 +2252,14 @@ namespace Garredex
             string tempHistory = the_text_window.Text;
             // WriteAllText replaces any existing file, and the dialog's overwrite prompt is the
             // only confirmation the user gets.
-            if (save_file_History.ShowDialog() == true) System.IO.File.WriteAllText(save_file_History.FileName, tempHistory);
+            try
+            {
+                if (save_file_History.ShowDialog() == true) System.IO.File.WriteAllText(save_file_History.FileName, tempHistory);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Save History Issue: " + ex.Message);
+            }
             e.Handled = true;
         }
 
@@ -2291,8 +2302,8 @@ namespace Garredex
             DisableEntriesPartOfMenu();
             // Universe2 is passed by reference, so Defrag may replace the open data file object
             // that every later handler uses.
-            DefragUniverse.Defrag(ref Universe2, the_text_window);
-            the_text_window.AppendText("DeFrag operation completed.....\n");
+            short defragResult = DefragUniverse.Defrag(ref Universe2, the_text_window);
+            the_text_window.AppendText(defragResult == 0 ? "DeFrag operation completed.....\n" : "DeFrag operation aborted.....\n");
             the_text_window.Focus();
             the_text_window.Select(the_text_window.Text.Length, 0);
             EnableEntriesPartOfMenu();
