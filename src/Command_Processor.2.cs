@@ -31,8 +31,8 @@ namespace Garredex
                 // Takes the second-to-last line, since text after the final newline is the empty
                 // new line; an index out of range is caught below.
                 string[] the_text = (the_text_box.Text).Split('\n');
-                Utilities.test3 = the_text.Length - 2;
-                one_line = the_text[Utilities.test3];
+                Utilities.input_line_index = the_text.Length - 2;
+                one_line = the_text[Utilities.input_line_index];
             }
             catch (Exception)
             {

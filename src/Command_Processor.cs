@@ -25,9 +25,9 @@ namespace Garredex
                 // The second-to-last piece is read because the text ends in a newline after Enter,
                 // leaving an empty last piece. With fewer than two pieces the index is -1 and the
                 // catch below runs.
-                Utilities.test3 = all_lines.Length - 2;
+                Utilities.input_line_index = all_lines.Length - 2;
 
-                the_string = all_lines[Utilities.test3];
+                the_string = all_lines[Utilities.input_line_index];
             }
             catch (System.Exception)
             {

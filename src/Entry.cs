@@ -78,7 +78,7 @@ String units = "";
 
 //Enter the component name
 the_text_window.AppendText ("Enter the Component Name" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -92,7 +92,7 @@ String text_value;
 while (!valid)
 {
 the_text_window.AppendText ("Enter the Numerical Value" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 await Command_Processor.command_receiver(the_text_window);
@@ -114,7 +114,7 @@ the_text_window.Select (the_text_window.Text.Length, 0);
 
 //Enter the units text
 the_text_window.AppendText ("Enter the Units" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -144,7 +144,7 @@ String text_value;
 while (!valid)
 {
 the_text_window.AppendText ("Enter the Minimum Numeric Search Value" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 await Command_Processor.command_receiver(the_text_window);
@@ -169,7 +169,7 @@ valid = false;
 while (!valid)
 {
 the_text_window.AppendText ("Enter the Maximum Numeric Search Value" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 await Command_Processor.command_receiver(the_text_window);
@@ -227,7 +227,7 @@ String text_value;
 while (!valid)
 {
 the_text_window.AppendText ("Enter the Minimum Entry Number Search Value" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 await Command_Processor.command_receiver(the_text_window);
@@ -251,7 +251,7 @@ valid = false;
 while (!valid)
 {
 the_text_window.AppendText ("Enter the Maximum Entry Number Search Value" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 await Command_Processor.command_receiver(the_text_window);
@@ -307,7 +307,7 @@ String text = "";
 
 //Enter the component name
 the_text_window.AppendText ("Enter the Component Name" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -316,7 +316,7 @@ await Command_Processor.command_receiver (the_text_window);
 
 //Enter the text of the component
 the_text_window.AppendText ("Enter the Text...." + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -344,7 +344,7 @@ GetComponentNames = await GetComponentName (the_text_window);
 
 //Enter the text of the component
 the_text_window.AppendText ("Enter the Text Content....." + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -369,7 +369,7 @@ public async Task<Int32> SetEntryNameSearch(TextBox the_text_window)
 
 //Enter the Entry Name to search
 the_text_window.AppendText ("Enter the Entry Name to search....." + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -414,7 +414,7 @@ switch (mode)
 case 0:
 //Enter the component name
 the_text_window.AppendText ("Enter the Component Name" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -447,7 +447,7 @@ the_text_window.Select (the_text_window.Text.Length, 0);
 while(true)
 {
 the_text_window.AppendText ("Enter n for current date-time (\"now\"), or enter m to manually enter a date-time" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -485,7 +485,7 @@ while (true)
 {
 //Enter the date and time manually
 the_text_window.AppendText ("Enter Date and Time in the format M/d/yyyy H:mm:ss  (For Instant Help, just hit ENTER)" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -542,7 +542,7 @@ public async Task<Int32> PopulateDataComponents(Int64 entry_number, TextBox the_
 EntryNumber = entry_number;
 
 the_text_window.AppendText ("\nEnter a Name for this new Entry, or just hit \"ENTER\" if no Entry Name" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -564,7 +564,7 @@ while (input_control != 'f')
 {
 the_text_window.AppendText ("Enter a Data Component to add or 'f' when finished....\n'n' for numeric\n't' for text\n"
     + "'d' for date\n'f' when finished....\nEnter" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -612,7 +612,7 @@ default :
 }
 
 the_text_window.AppendText ("Enter Fast Find Terms For this Entry, or just hit \"ENTER\" if not using Fast Find" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -645,7 +645,7 @@ while (input_control != 'f' && input_control != 's')
     + "'d' to enter a Date\n'f' when finished adding Data Components to the Entry....\nEnter" + Command_Processor.the_cursor);
 }
 
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -932,7 +932,7 @@ char search_component_name = 'x';
 while (search_component_name != 'y' && search_component_name != 'n')
 {
 the_text_window.AppendText ("Do you want this Search to include the Component Name?\nEnter 'y' for yes or 'n' for no." + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -967,7 +967,7 @@ if (search_component_name == 'y')
 
 //Enter the Name to search terms of the Name
 the_text_window.AppendText ("Enter the Component Name Search text" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -997,7 +997,7 @@ char search_component_units = 'x';
 while (search_component_units != 'y' && search_component_units != 'n')
 {
 the_text_window.AppendText ("Do you want this Search to include the Component Units?\nEnter 'y' for yes or 'n' for no" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -1015,7 +1015,7 @@ if (search_component_units == 'y')
 
 //Enter the component units
 the_text_window.AppendText ("Enter the Component Units Search text" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -1779,7 +1779,7 @@ String the_selected_component;
 while (!valid)
 {
 the_text_window.AppendText ("Enter the number of the Component to delete from the above listing (q to quit)" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 await Command_Processor.command_receiver(the_text_window);
@@ -1892,7 +1892,7 @@ return 0;
     public async Task<Int16> EnterEntryName(TextBox the_text_window)
 {
 the_text_window.AppendText ("\nEnter the Entry Name, or just hit \"ENTER\" if you don't want an Entry Name" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 
@@ -1906,7 +1906,7 @@ return 0;
     public async Task<Int16> EnterFastFind(TextBox the_text_window)
 {
 the_text_window.AppendText ("\nEnter the Fast-Find text, or just hit \"ENTER\" if you don't want to use the Fast-Find feature" + Command_Processor.the_cursor);
-Utilities.test2 = the_text_window.LineCount - 1;
+Utilities.last_line_number = the_text_window.LineCount - 1;
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
 

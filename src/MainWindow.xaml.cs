@@ -2355,9 +2355,9 @@ namespace Garredex
             if (Utilities.key_control == true && e.Key == System.Windows.Input.Key.Enter)
             {
                 CommandProcessor.TheCommandProcessor(the_text_window);
-                // state_1 is set after every command line is handled, for the prompt-driven code
+                // command_line_handled is set after every command line, for the prompt-driven code
                 // to read.
-                Utilities.state_1 = true;
+                Utilities.command_line_handled = true;
             }
         }
     }

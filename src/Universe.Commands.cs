@@ -491,7 +491,7 @@ namespace Garredex
         private static async Task<string> AskForInput(string prompt, TextBox the_text_window)
         {
             the_text_window.AppendText(prompt + Command_Processor.the_cursor);
-            Utilities.test2 = the_text_window.LineCount - 1;
+            Utilities.last_line_number = the_text_window.LineCount - 1;
             Utilities.put_cursor_in_textbox_and_move_to_end_of_text(the_text_window);
             await Command_Processor.command_receiver(the_text_window);
             return Command_Processor.the_input;

@@ -192,8 +192,8 @@ partial class Universe
             }
 
              // Each prompt follows the same steps: record the prompt's line index in
-             // Utilities.test2, focus the box, put the caret at the end, then await the input.
-             Utilities.test2 = the_text_window.LineCount - 1;
+             // Utilities.last_line_number, focus the box, put the caret at the end, then await the input.
+             Utilities.last_line_number = the_text_window.LineCount - 1;
             the_text_window.Focus();
             the_text_window.Select(the_text_window.Text.Length, 0);
             await Command_Processor.command_receiver(the_text_window);
@@ -223,7 +223,7 @@ partial class Universe
                 while(!valid_input)
                 {
                     the_text_window.AppendText("Enter the Entry Number of the Connected Entry" + Command_Processor.the_cursor);
-                    Utilities.test2 = the_text_window.LineCount - 1;
+                    Utilities.last_line_number = the_text_window.LineCount - 1;
                     the_text_window.Focus();
                     the_text_window.Select(the_text_window.Text.Length, 0);
                     await Command_Processor.command_receiver(the_text_window);
@@ -252,7 +252,7 @@ partial class Universe
                         // earlier pass of the outer loop.
                         componentName = "";
                         the_text_window.AppendText("Enter the Reference Designator. (Just hit ENTER if none)" + Command_Processor.the_cursor);
-                        Utilities.test2 = the_text_window.LineCount - 1;
+                        Utilities.last_line_number = the_text_window.LineCount - 1;
                         the_text_window.Focus();
                         the_text_window.Select(the_text_window.Text.Length, 0);
                         await Command_Processor.command_receiver(the_text_window);
@@ -269,13 +269,13 @@ partial class Universe
                     else  // custom track connection componet -- validate the Entry Number, save/get the Entry Name...
                     {
                         the_text_window.AppendText("Enter the Custom Track Connection Name" + Command_Processor.the_cursor);
-                        Utilities.test2 = the_text_window.LineCount - 1;
+                        Utilities.last_line_number = the_text_window.LineCount - 1;
                         the_text_window.Focus();
                         the_text_window.Select(the_text_window.Text.Length, 0);
                         await Command_Processor.command_receiver(the_text_window);
                         componentName = Command_Processor.the_input;
                         the_text_window.AppendText("Enter the Reference Designator. (Just hit ENTER if none)" + Command_Processor.the_cursor);
-                        Utilities.test2 = the_text_window.LineCount - 1;
+                        Utilities.last_line_number = the_text_window.LineCount - 1;
                         the_text_window.Focus();
                         the_text_window.Select(the_text_window.Text.Length, 0);
                         await Command_Processor.command_receiver(the_text_window);
@@ -288,7 +288,7 @@ partial class Universe
                         while(do_reciprocal != 'y' && do_reciprocal != 'n')
                         {
                             the_text_window.AppendText("Do you want Reciprocal Connection Component created\nin the connected Entry?\nEnter 'y' for yes or 'n' for no" + Command_Processor.the_cursor);
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);
                             await Command_Processor.command_receiver(the_text_window);
@@ -301,13 +301,13 @@ partial class Universe
                         if(do_reciprocal == 'y')
                         {
                             the_text_window.AppendText("Enter the Reciprocal Connection Name" + Command_Processor.the_cursor);
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);
                             await Command_Processor.command_receiver(the_text_window);
                             reciprocalComponentName = Command_Processor.the_input;
                             the_text_window.AppendText("Enter the Reciprocal Reference Designator. (Just hit ENTER if none)" + Command_Processor.the_cursor);
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);
                             await Command_Processor.command_receiver(the_text_window);
@@ -472,7 +472,7 @@ partial class Universe
         while(!valid_input)
         {
             the_text_window.AppendText("Enter the Entry Number of the Entry to " + connection_type + Command_Processor.the_cursor);
-            Utilities.test2 = the_text_window.LineCount - 1;
+            Utilities.last_line_number = the_text_window.LineCount - 1;
             the_text_window.Focus();
             the_text_window.Select(the_text_window.Text.Length, 0);
             await Command_Processor.command_receiver(the_text_window);

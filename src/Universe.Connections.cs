@@ -205,7 +205,7 @@ namespace Garredex
                 }
                 // The current last line index is saved before each prompt. Command_Processor
                 // presumably uses it to read only the line the user types next.
-                Utilities.test2 = the_text_window.LineCount - 1;
+                Utilities.last_line_number = the_text_window.LineCount - 1;
                 the_text_window.Focus();
                 the_text_window.Select(the_text_window.Text.Length, 0);
                 await Command_Processor.command_receiver(the_text_window);
@@ -230,7 +230,7 @@ namespace Garredex
                     while (!valid_number)
                     {
                         the_text_window.AppendText("Enter the Entry Number of the Connected Entry" + Command_Processor.the_cursor);
-                        Utilities.test2 = the_text_window.LineCount - 1;
+                        Utilities.last_line_number = the_text_window.LineCount - 1;
                         the_text_window.Focus();
                         the_text_window.Select(the_text_window.Text.Length, 0);
                         await Command_Processor.command_receiver(the_text_window);
@@ -260,7 +260,7 @@ namespace Garredex
                         {
                             componentName = "";
                             the_text_window.AppendText("Enter the Reference Designator. (Just hit ENTER if none)" + Command_Processor.the_cursor);
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);
                             await Command_Processor.command_receiver(the_text_window);
@@ -278,13 +278,13 @@ namespace Garredex
                         else
                         {
                             the_text_window.AppendText("Enter the Custom Track Connection Name" + Command_Processor.the_cursor);
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);
                             await Command_Processor.command_receiver(the_text_window);
                             componentName = Command_Processor.the_input;
                             the_text_window.AppendText("Enter the Reference Designator. (Just hit ENTER if none)" + Command_Processor.the_cursor);
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);
                             await Command_Processor.command_receiver(the_text_window);
@@ -296,7 +296,7 @@ namespace Garredex
                             while (do_reciprocal != 'y' && do_reciprocal != 'n')
                             {
                                 the_text_window.AppendText("Do you want Reciprocal Connection Component created\nin the connected Entry?\nEnter 'y' for yes or 'n' for no" + Command_Processor.the_cursor);
-                                Utilities.test2 = the_text_window.LineCount - 1;
+                                Utilities.last_line_number = the_text_window.LineCount - 1;
                                 the_text_window.Focus();
                                 the_text_window.Select(the_text_window.Text.Length, 0);
                                 await Command_Processor.command_receiver(the_text_window);
@@ -310,13 +310,13 @@ namespace Garredex
                             if (do_reciprocal == 'y')
                             {
                                 the_text_window.AppendText("Enter the Reciprocal Connection Name" + Command_Processor.the_cursor);
-                                Utilities.test2 = the_text_window.LineCount - 1;
+                                Utilities.last_line_number = the_text_window.LineCount - 1;
                                 the_text_window.Focus();
                                 the_text_window.Select(the_text_window.Text.Length, 0);
                                 await Command_Processor.command_receiver(the_text_window);
                                 reciprocalComponentName = Command_Processor.the_input;
                                 the_text_window.AppendText("Enter the Reciprocal Reference Designator. (Just hit ENTER if none)" + Command_Processor.the_cursor);
-                                Utilities.test2 = the_text_window.LineCount - 1;
+                                Utilities.last_line_number = the_text_window.LineCount - 1;
                                 the_text_window.Focus();
                                 the_text_window.Select(the_text_window.Text.Length, 0);
                                 await Command_Processor.command_receiver(the_text_window);
@@ -471,7 +471,7 @@ namespace Garredex
             while (!validInput)
             {
                 the_text_window.AppendText("Enter the Entry Number of the Entry to " + connection_type + Command_Processor.the_cursor);
-                Utilities.test2 = the_text_window.LineCount - 1;
+                Utilities.last_line_number = the_text_window.LineCount - 1;
                 the_text_window.Focus();
                 the_text_window.Select(the_text_window.Text.Length, 0);
                 await Command_Processor.command_receiver(the_text_window);

@@ -67,7 +67,7 @@ namespace Garredex
 
                             // The index of the prompt line is recorded before waiting for input,
                             // each time a prompt is shown.
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
 
                             await Command_Processor.command_receiver(the_text_window);
 
@@ -155,7 +155,7 @@ namespace Garredex
                                 + "q to quit" + "\n"
                                 + "Enter Choice" + Command_Processor.the_cursor);
 
-                                Utilities.test2 = the_text_window.LineCount - 1;
+                                Utilities.last_line_number = the_text_window.LineCount - 1;
 
                                 the_text_window.Focus();
 
@@ -252,7 +252,7 @@ namespace Garredex
 
 
 
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
 
                             // Replace the old Entry with the Edited Entry, propagating the change to the connections.
 

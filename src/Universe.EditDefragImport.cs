@@ -44,7 +44,7 @@ namespace Garredex
                             the_text_window.AppendText(Command_Processor.the_cursor);
                             // LineCount - 1 is the zero-based index of the last line, where the
                             // prompt was just appended.
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
                             await Command_Processor.command_receiver(the_text_window);
                             string inputLine = Command_Processor.the_input;
 
@@ -104,7 +104,7 @@ namespace Garredex
                             the_text_window.AppendText("Enter:\nn to change the Entry Name\nf to change the Fast-Find text\n" +
                                 "a to add a Component\nd to delete a Component\n" +
                                 "h for help\nq to quit\n" + "Enter Choice" + Command_Processor.the_cursor);
-                            Utilities.test2 = the_text_window.LineCount - 1;
+                            Utilities.last_line_number = the_text_window.LineCount - 1;
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);
                             await Command_Processor.command_receiver(the_text_window);
@@ -159,7 +159,7 @@ namespace Garredex
 
                         // at this point the edited entry could be written over the original
                         // version of it in the database
-                        Utilities.test2 = the_text_window.LineCount - 1;
+                        Utilities.last_line_number = the_text_window.LineCount - 1;
                         // The original is deleted at its status position before the edited version
                         // is stored. This runs after every q, even when nothing was changed.
                         await DeleteEntryPropagated2(EntryToEdit, entryStatusPosition, the_text_window);

@@ -10,8 +10,8 @@ namespace Garredex
     public static class Utilities
     {
         public static string test1 = "";
-        public static int test2 = 0;
-        public static int test3 = 0;
+        public static int last_line_number = 0;
+        public static int input_line_index = 0;
         public static bool flow_control = false;
 
         public static void put_cursor_in_textbox_and_move_to_end_of_text(TextBox text_window)
@@ -106,7 +106,7 @@ namespace Garredex
             else
                 return false;
         }
-        public static bool state_1 = false;
+        public static bool command_line_handled = false;
         public static bool prior_universe_opened = false;
         public static bool verbose = false;
         public static bool auto_indicator = true;
@@ -284,8 +284,8 @@ namespace Garredex
                 the_text_window.AppendText("Enter Date and Time in the format M/d/yyyy H:mm:ss  (For Instant Help, just hit ENTER)" + Command_Processor.the_cursor);
                 // LineCount counts from one, so subtracting one gives the zero-based index of the
                 // last line.
-                test2 = the_text_window.LineCount - 1;
-                MessageBox.Show($"Last line number: {test2}", "Diagnostic", MessageBoxButton.OK, MessageBoxImage.Information);
+                last_line_number = the_text_window.LineCount - 1;
+                MessageBox.Show($"Last line number: {last_line_number}", "Diagnostic", MessageBoxButton.OK, MessageBoxImage.Information);
                 the_text_window.Focus();
                 the_text_window.Select(the_text_window.Text.Length, 0);
                 await Command_Processor.command_receiver(the_text_window);
