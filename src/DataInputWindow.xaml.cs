@@ -69,7 +69,7 @@ namespace Garredex
         /// <summary>
         /// Used to identify location of deleting
         /// </summary>
-        private uint EntryNameLocation;
+        private uint deleteButtonLocation;
 
         /// <summary>
         /// String value of the button's name
@@ -318,16 +318,16 @@ namespace Garredex
 
             // This is the X button, so backtrack to the entire comboboxes section by getting to its StackPanel
             // The index that the button is located identifies the proper stackpanel that needs to be removed.
-            EntryNameLocation = (uint)deleteButtonTracker.IndexOf(buttonName);
+            deleteButtonLocation = (uint)deleteButtonTracker.IndexOf(buttonName);
 
             // Removes the StackPanel that has the Combobox and the Button on it
-            InnerStackPanel.Children.Remove(ComponentTracker[(int)EntryNameLocation]);
+            InnerStackPanel.Children.Remove(ComponentTracker[(int)deleteButtonLocation]);
 
             // Removing the stackpanel from the list
-            ComponentTracker.RemoveAt((int)EntryNameLocation);
+            ComponentTracker.RemoveAt((int)deleteButtonLocation);
 
             // Removing the button name from the list
-            deleteButtonTracker.RemoveAt((int)EntryNameLocation);
+            deleteButtonTracker.RemoveAt((int)deleteButtonLocation);
 
         }  // End deleteButton_Click()
 
@@ -789,7 +789,7 @@ namespace Garredex
         /// This handles SelectedDateChanged for every date picker. It finds the value box by name
         /// within the picker's own grid, so each picker writes only to its own row.
         /// </summary>
-        private void Myrio(object sender, SelectionChangedEventArgs e)
+        private void DatePicker_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
             // Write the picked date into the value box of the same row as the picker
             DatePicker changedPicker = (DatePicker)sender;
@@ -845,18 +845,18 @@ namespace Garredex
 
             // Three row definitions are needed because the value label sits two rows below the
             // picker.
-            RowDefinition dateTimeLabelRow = new RowDefinition();
-            RowDefinition dateTimeRow = new RowDefinition();
-            RowDefinition datePickerRow = new RowDefinition();
+            RowDefinition newRow1 = new RowDefinition();
+            RowDefinition newRow2 = new RowDefinition();
+            RowDefinition newRow3 = new RowDefinition();
 
             // Add the columns and rows to the grid
             newGrid.ColumnDefinitions.Add(newColumn1);
             newGrid.ColumnDefinitions.Add(newColumn2);
             newGrid.ColumnDefinitions.Add(newColumn3);
 
-            newGrid.RowDefinitions.Add(dateTimeLabelRow);
-            newGrid.RowDefinitions.Add(dateTimeRow);
-            newGrid.RowDefinitions.Add(datePickerRow);
+            newGrid.RowDefinitions.Add(newRow1);
+            newGrid.RowDefinitions.Add(newRow2);
+            newGrid.RowDefinitions.Add(newRow3);
 
             #region components Labels, date, timezone
 
@@ -923,14 +923,14 @@ namespace Garredex
 
 
             // Only the latest picker is held in this field. Earlier pickers keep working because
-            // Myrio uses the sender, not the field.
+            // DatePicker_SelectedDateChanged uses the sender, not the field.
             theDatePicker = new DatePicker();
             theDatePicker.Name = "datePicker1";
             theDatePicker.Margin = new Thickness(10, 0, 10, 0);
             theDatePicker.HorizontalAlignment = HorizontalAlignment.Stretch;
             // The handler is attached before any date is selected, so the first pick already fills
             // the value box.
-            theDatePicker.SelectedDateChanged += Myrio;
+            theDatePicker.SelectedDateChanged += DatePicker_SelectedDateChanged;
 
 
 
@@ -1994,15 +1994,15 @@ namespace Garredex
 
 
             // Create Label withing the Grid
-            Label customTrackResponseLabel = new Label();
-            customTrackResponseLabel.Margin = new Thickness(0, 0, 0, 10);
-            customTrackResponseLabel.Content = "Reciprocal Connection Name";
-            customTrackResponseLabel.FontSize = 20;
-            customTrackResponseLabel.FontWeight = FontWeights.Bold;
-            customTrackResponseLabel.Width = Double.NaN;
-            customTrackResponseLabel.Foreground = new SolidColorBrush(Colors.Black);
-            customTrackResponseLabel.Name = "theCustomTrackReciprocalConnectionNameLabel";
-            customTrackResponseLabel.HorizontalAlignment = HorizontalAlignment.Center;
+            Label customTrackReciprocalNameLabel = new Label();
+            customTrackReciprocalNameLabel.Margin = new Thickness(0, 0, 0, 10);
+            customTrackReciprocalNameLabel.Content = "Reciprocal Connection Name";
+            customTrackReciprocalNameLabel.FontSize = 20;
+            customTrackReciprocalNameLabel.FontWeight = FontWeights.Bold;
+            customTrackReciprocalNameLabel.Width = Double.NaN;
+            customTrackReciprocalNameLabel.Foreground = new SolidColorBrush(Colors.Black);
+            customTrackReciprocalNameLabel.Name = "theCustomTrackReciprocalConnectionNameLabel";
+            customTrackReciprocalNameLabel.HorizontalAlignment = HorizontalAlignment.Center;
 
             // Create Label withing the Grid
             Label customTrackReciprocalLabel = new Label();
@@ -2105,7 +2105,7 @@ namespace Garredex
             newGrid.Children.Add(customTrackNameLabel);
             newGrid.Children.Add(customTrackReferenceLabel);
 
-            newGrid.Children.Add(customTrackResponseLabel);
+            newGrid.Children.Add(customTrackReciprocalNameLabel);
             newGrid.Children.Add(customTrackReciprocalLabel);
 
             newGrid.Children.Add(CustomTrackName);
@@ -2124,8 +2124,8 @@ namespace Garredex
             Grid.SetColumn(customTrackReferenceLabel, 2);
             Grid.SetRow(customTrackReferenceLabel, 1);
 
-            Grid.SetColumn(customTrackResponseLabel, 3);
-            Grid.SetRow(customTrackResponseLabel, 1);
+            Grid.SetColumn(customTrackReciprocalNameLabel, 3);
+            Grid.SetRow(customTrackReciprocalNameLabel, 1);
             Grid.SetColumn(customTrackReciprocalLabel, 4);
             Grid.SetRow(customTrackReciprocalLabel, 1);
 
