@@ -200,23 +200,23 @@ namespace Garredex
             TheMainMenu.Items.Add(openUniverse);
             openUniverse.Header = "_Open Universe";
             openUniverse.Click += openUniverseClick;
-            ToolTip t1111 = new ToolTip();
-            openUniverse.ToolTip = t1111;
-            t1111.Content = "Open an Existing Universe file.";
+            ToolTip openUniverseToolTip = new ToolTip();
+            openUniverse.ToolTip = openUniverseToolTip;
+            openUniverseToolTip.Content = "Open an Existing Universe file.";
             
             TheMainMenu.Items.Add(createUniverse);
             createUniverse.Header = "_Create Universe";
             createUniverse.Click += createUniverseClick;
-            ToolTip t2111 = new ToolTip();
-            createUniverse.ToolTip = t2111;
-            t2111.Content = "Create a new Universe file.";
+            ToolTip createUniverseToolTip = new ToolTip();
+            createUniverse.ToolTip = createUniverseToolTip;
+            createUniverseToolTip.Content = "Create a new Universe file.";
             
             TheMainMenu.Items.Add(quitProgram);
             quitProgram.Header = "_Quit";
             quitProgram.Click += quitUniverseClick;
-            ToolTip t3111 = new ToolTip();
-            quitProgram.ToolTip = t3111;
-            t3111.Content = "Exit this program.";
+            ToolTip quitProgramToolTip = new ToolTip();
+            quitProgram.ToolTip = quitProgramToolTip;
+            quitProgramToolTip.Content = "Exit this program.";
         }
 
 
@@ -263,8 +263,7 @@ namespace Garredex
             {
                 SaveFileDialog dlg = new SaveFileDialog();
                 dlg.Filter = "Universe Files (*.daj)|*.daj"; // Filter files by extension 
-                var dsaveFileShow = dlg.ShowDialog().GetValueOrDefault();
-                if (dsaveFileShow == true)
+                if (dlg.ShowDialog() == true)
                 {
                     // Same rule as opening: the previous stream is released only when a file was
                     // opened before.
@@ -399,23 +398,23 @@ namespace Garredex
             universeMenu.Items.Add(openUniverse);
             openUniverse.Header = "_Open Universe";
             openUniverse.Click += openUniverseClick;
-            ToolTip tx1 = new ToolTip();
-            openUniverse.ToolTip = tx1;
-            tx1.Content = "Open an Existing Universe file.";
+            ToolTip openUniverseToolTip = new ToolTip();
+            openUniverse.ToolTip = openUniverseToolTip;
+            openUniverseToolTip.Content = "Open an Existing Universe file.";
             
             universeMenu.Items.Add(createUniverse);
             createUniverse.Header = "_Create Universe";
             createUniverse.Click += createUniverseClick;
-            ToolTip tx2 = new ToolTip();
-            createUniverse.ToolTip = tx2;
-            tx2.Content = "Create a new Universe file.";
+            ToolTip createUniverseToolTip = new ToolTip();
+            createUniverse.ToolTip = createUniverseToolTip;
+            createUniverseToolTip.Content = "Create a new Universe file.";
             
             universeMenu.Items.Add(clearScreen);
             clearScreen.Header = "_Clear Screen";
             clearScreen.Click += clearTheScreenClick;
-            ToolTip tx3 = new ToolTip();
-            clearScreen.ToolTip = tx3;
-            tx3.Content = "Clear the Screen.";
+            ToolTip clearScreenToolTip = new ToolTip();
+            clearScreen.ToolTip = clearScreenToolTip;
+            clearScreenToolTip.Content = "Clear the Screen.";
             clearScreen.IsEnabled = false;
 
             universeMenu.Items.Add(printAllConnections);
@@ -423,9 +422,9 @@ namespace Garredex
             // it, so printing starts in verbose mode.
             printAllConnections.Header = "_Verbose";
             printAllConnections.Click += printAllConnectionsClick;
-            ToolTip tx4 = new ToolTip();
-            printAllConnections.ToolTip = tx4;
-            tx4.Content = "Prints all the connections for every Entry that is printed.";
+            ToolTip printAllConnectionsToolTip = new ToolTip();
+            printAllConnections.ToolTip = printAllConnectionsToolTip;
+            printAllConnectionsToolTip.Content = "Prints all the connections for every Entry that is printed.";
             // IsCheckable lets WPF flip IsChecked before the Click handler runs, so the handler
             // reads the new state.
             printAllConnections.IsCheckable = true;
@@ -436,9 +435,9 @@ namespace Garredex
             universeMenu.Items.Add(autoIndicatorMode);
             autoIndicatorMode.Header = "_Auto Indicator";
             autoIndicatorMode.Click += autoIndicatorModeClick;
-            ToolTip tx9 = new ToolTip();
-            autoIndicatorMode.ToolTip = tx9;
-            tx9.Content = "Displays [Auto] in front of every automatically-made connection.";
+            ToolTip autoIndicatorModeToolTip = new ToolTip();
+            autoIndicatorMode.ToolTip = autoIndicatorModeToolTip;
+            autoIndicatorModeToolTip.Content = "Displays [Auto] in front of every automatically-made connection.";
             autoIndicatorMode.IsCheckable = true;
             autoIndicatorMode.IsChecked = true;
             autoIndicatorMode.IsEnabled = false;
@@ -449,9 +448,9 @@ namespace Garredex
             universeMenu.Items.Add(quitProgram);
             quitProgram.Header = "_Exit";
             quitProgram.Click += quitUniverseClick;
-            ToolTip tx6 = new ToolTip();
-            quitProgram.ToolTip = tx6;
-            tx6.Content = "Exit Lansabex.";
+            ToolTip quitProgramToolTip = new ToolTip();
+            quitProgram.ToolTip = quitProgramToolTip;
+            quitProgramToolTip.Content = "Exit Lansabex.";
 
             //Entries Menu
             MenuItem entriesMenu = new MenuItem();
@@ -461,65 +460,65 @@ namespace Garredex
             entriesMenu.Items.Add(addEntry);
             addEntry.Header = "_Add an Entry";
             addEntry.Click += addEntryForm;
-            ToolTip tx11 = new ToolTip();
-            addEntry.ToolTip = tx11;
-            tx11.Content = "Add an Entry to the Universe.";
+            ToolTip addEntryToolTip = new ToolTip();
+            addEntry.ToolTip = addEntryToolTip;
+            addEntryToolTip.Content = "Add an Entry to the Universe.";
             addEntry.IsEnabled = false;
             
             entriesMenu.Items.Add(editEntry);
             editEntry.Header = "_Edit an Entry";
             editEntry.Click += editEntryForm;
-            ToolTip tx12 = new ToolTip();
-            editEntry.ToolTip = tx12;
-            tx12.Content = "Edit an Entry.";
+            ToolTip editEntryToolTip = new ToolTip();
+            editEntry.ToolTip = editEntryToolTip;
+            editEntryToolTip.Content = "Edit an Entry.";
             editEntry.IsEnabled = false;
             
             entriesMenu.Items.Add(deleteEntry);
             deleteEntry.Header = "_Delete an Entry";
             deleteEntry.Click += deleteEntryClick;
-            ToolTip tx14 = new ToolTip();
-            deleteEntry.ToolTip = tx14;
-            tx14.Content = "Delete a Single Entry.";
+            ToolTip deleteEntryToolTip = new ToolTip();
+            deleteEntry.ToolTip = deleteEntryToolTip;
+            deleteEntryToolTip.Content = "Delete a Single Entry.";
             deleteEntry.IsEnabled = false;
             
             entriesMenu.Items.Add(deleteEntryRange);
             deleteEntryRange.Header = "_Delete Entry Range";
             deleteEntryRange.Click += deleteEntryRangeClick;
-            ToolTip tx15 = new ToolTip();
-            deleteEntryRange.ToolTip = tx15;
-            tx15.Content = "Delete Entries based on range of Entry Numbers.";
+            ToolTip deleteEntryRangeToolTip = new ToolTip();
+            deleteEntryRange.ToolTip = deleteEntryRangeToolTip;
+            deleteEntryRangeToolTip.Content = "Delete Entries based on range of Entry Numbers.";
             deleteEntryRange.IsEnabled = false;
             
             entriesMenu.Items.Add(deleteEntryBySearch);
             deleteEntryBySearch.Header = "_Advanced Delete";
             deleteEntryBySearch.Click += deleteEntryBySearchClick;
-            ToolTip tx16 = new ToolTip();
-            deleteEntryBySearch.ToolTip = tx16;
-            tx16.Content = "Delete Entries by Advanced Search";
+            ToolTip deleteEntryBySearchToolTip = new ToolTip();
+            deleteEntryBySearch.ToolTip = deleteEntryBySearchToolTip;
+            deleteEntryBySearchToolTip.Content = "Delete Entries by Advanced Search";
             deleteEntryBySearch.IsEnabled = false;
             
             entriesMenu.Items.Add(printAnEntry);
             printAnEntry.Header = "_Print an Entry";
             printAnEntry.Click += PrintAnEntryClick;
-            ToolTip tx24 = new ToolTip();
-            printAnEntry.ToolTip = tx24;
-            tx24.Content = "Print an Entry.";
+            ToolTip printAnEntryToolTip = new ToolTip();
+            printAnEntry.ToolTip = printAnEntryToolTip;
+            printAnEntryToolTip.Content = "Print an Entry.";
             printAnEntry.IsEnabled = false;
             
             entriesMenu.Items.Add(printLast10ModifiedEntries);
             printLast10ModifiedEntries.Header = "_Print Last 10 Modified Entries";
             printLast10ModifiedEntries.Click += PrintLast10ModifiedEntriesClick;
-            ToolTip tx25 = new ToolTip();
-            printLast10ModifiedEntries.ToolTip = tx25;
-            tx25.Content = "Print the Last 10 Entries Modified.";
+            ToolTip printLast10ModifiedEntriesToolTip = new ToolTip();
+            printLast10ModifiedEntries.ToolTip = printLast10ModifiedEntriesToolTip;
+            printLast10ModifiedEntriesToolTip.Content = "Print the Last 10 Entries Modified.";
             printLast10ModifiedEntries.IsEnabled = false;
             
             entriesMenu.Items.Add(printAllEntries2);
             printAllEntries2.Header = "_Print All Entries";
             printAllEntries2.Click += printAllEntriesClick;
-            ToolTip tx17 = new ToolTip();
-            printAllEntries2.ToolTip = tx17;
-            tx17.Content = "Print all Entries in the Universe.";
+            ToolTip printAllEntries2ToolTip = new ToolTip();
+            printAllEntries2.ToolTip = printAllEntries2ToolTip;
+            printAllEntries2ToolTip.Content = "Print all Entries in the Universe.";
             printAllEntries2.IsEnabled = false;
 
             // Two separators are added in a row to leave a wider gap before the tracking commands.
@@ -529,33 +528,33 @@ namespace Garredex
             entriesMenu.Items.Add(explodeEntry);
             explodeEntry.Header = "_Explode Entry";
             explodeEntry.Click += explodeEntryClickFromFormInput;
-            ToolTip tx45 = new ToolTip();
-            explodeEntry.ToolTip = tx45;
-            tx45.Content = "Explode an Entry.";
+            ToolTip explodeEntryToolTip = new ToolTip();
+            explodeEntry.ToolTip = explodeEntryToolTip;
+            explodeEntryToolTip.Content = "Explode an Entry.";
             explodeEntry.IsEnabled = false;
             
             entriesMenu.Items.Add(implodeEntry);
             implodeEntry.Header = "_Implode Entry";
             implodeEntry.Click += implodeEntryClickFromFormInput;
-            ToolTip tx46 = new ToolTip();
-            implodeEntry.ToolTip = tx46;
-            tx46.Content = "Implode an Entry.";
+            ToolTip implodeEntryToolTip = new ToolTip();
+            implodeEntry.ToolTip = implodeEntryToolTip;
+            implodeEntryToolTip.Content = "Implode an Entry.";
             implodeEntry.IsEnabled = false;
             
             entriesMenu.Items.Add(flatTrackEntry);
             flatTrackEntry.Header = "_Flat-Track Entry";
             flatTrackEntry.Click += flatTrackEntryClickFromFormInput;
-            ToolTip tx47 = new ToolTip();
-            flatTrackEntry.ToolTip = tx47;
-            tx47.Content = "Flat-Track an Entry.";
+            ToolTip flatTrackEntryToolTip = new ToolTip();
+            flatTrackEntry.ToolTip = flatTrackEntryToolTip;
+            flatTrackEntryToolTip.Content = "Flat-Track an Entry.";
             flatTrackEntry.IsEnabled = false;
             
             entriesMenu.Items.Add(customTrackEntry);
             customTrackEntry.Header = "_Custom-Track Entry";
             customTrackEntry.Click += customTrackEntryClickFromFormInput;
-            ToolTip tx48 = new ToolTip();
-            customTrackEntry.ToolTip = tx48;
-            tx48.Content = "Custom-Track an Entry.";
+            ToolTip customTrackEntryToolTip = new ToolTip();
+            customTrackEntry.ToolTip = customTrackEntryToolTip;
+            customTrackEntryToolTip.Content = "Custom-Track an Entry.";
             customTrackEntry.IsEnabled = false;
 
             //Search Menu
@@ -566,49 +565,49 @@ namespace Garredex
             SearchMenu.Items.Add(basicSearchEntries);
             basicSearchEntries.Header = "_Basic Search";
             basicSearchEntries.Click += basicSearchEntriesClick;
-            ToolTip tx18 = new ToolTip();
-            basicSearchEntries.ToolTip = tx18;
-            tx18.Content = "Basic Search of the Entries in the Universe.";
+            ToolTip basicSearchEntriesToolTip = new ToolTip();
+            basicSearchEntries.ToolTip = basicSearchEntriesToolTip;
+            basicSearchEntriesToolTip.Content = "Basic Search of the Entries in the Universe.";
             basicSearchEntries.IsEnabled = false;
             
             SearchMenu.Items.Add(gotoEntry);
             gotoEntry.Header = "_Get an Entry";
             gotoEntry.Click += GoToEntryClick;
-            ToolTip tx22 = new ToolTip();
-            gotoEntry.ToolTip = tx22;
-            tx22.Content = "Go to an Entry Number.";
+            ToolTip gotoEntryToolTip = new ToolTip();
+            gotoEntry.ToolTip = gotoEntryToolTip;
+            gotoEntryToolTip.Content = "Go to an Entry Number.";
             gotoEntry.IsEnabled = false;
             
             SearchMenu.Items.Add(getEntries);
             getEntries.Header = "_Get Range of Entries";
             getEntries.Click += getEntriesClick;
-            ToolTip tx23 = new ToolTip();
-            getEntries.ToolTip = tx23;
-            tx23.Content = "Retrieve a range of Entries";
+            ToolTip getEntriesToolTip = new ToolTip();
+            getEntries.ToolTip = getEntriesToolTip;
+            getEntriesToolTip.Content = "Retrieve a range of Entries";
             getEntries.IsEnabled = false;
 
             SearchMenu.Items.Add(fastFindSearch);
             fastFindSearch.Header = "_Fast-Find Search";
             fastFindSearch.Click += fastFindFromFormInput;
-            ToolTip tx21 = new ToolTip();
-            fastFindSearch.ToolTip = tx21;
-            tx21.Content = "Fast-Find search of the Entries in the Universe.";
+            ToolTip fastFindSearchToolTip = new ToolTip();
+            fastFindSearch.ToolTip = fastFindSearchToolTip;
+            fastFindSearchToolTip.Content = "Fast-Find search of the Entries in the Universe.";
             fastFindSearch.IsEnabled = false;
 
             SearchMenu.Items.Add(searchEntries);
             searchEntries.Header = "_Advanced Search";
             searchEntries.Click += searchEntriesClick;
-            ToolTip tx13 = new ToolTip();
-            searchEntries.ToolTip = tx13;
-            tx13.Content = "Advanced Search of the Entries in the Universe.";
+            ToolTip searchEntriesToolTip = new ToolTip();
+            searchEntries.ToolTip = searchEntriesToolTip;
+            searchEntriesToolTip.Content = "Advanced Search of the Entries in the Universe.";
             searchEntries.IsEnabled = false;
 
             SearchMenu.Items.Add(printAllEntries);
             printAllEntries.Header = "_Print All Entries";
             printAllEntries.Click += printAllEntriesClick;
-            ToolTip tx19 = new ToolTip();
-            printAllEntries.ToolTip = tx19;
-            tx19.Content = "Print all Entries in the Universe.";
+            ToolTip printAllEntriesToolTip = new ToolTip();
+            printAllEntries.ToolTip = printAllEntriesToolTip;
+            printAllEntriesToolTip.Content = "Print all Entries in the Universe.";
             printAllEntries.IsEnabled = false;
 
             //Utilities Menu
@@ -619,49 +618,49 @@ namespace Garredex
             utilsMenu.Items.Add(saveHistory);
             saveHistory.Header = "_Save History";
             saveHistory.Click += saveHistoryClick;
-            ToolTip tx30 = new ToolTip();
-            saveHistory.ToolTip = tx30;
-            tx30.Content = "Save the text History.";
+            ToolTip saveHistoryToolTip = new ToolTip();
+            saveHistory.ToolTip = saveHistoryToolTip;
+            saveHistoryToolTip.Content = "Save the text History.";
             saveHistory.IsEnabled = false;
             
             utilsMenu.Items.Add(makeCopy);
             makeCopy.Header = "_Make Copy of Universe file";
             makeCopy.Click += makeCopyClick;
-            ToolTip tx31 = new ToolTip();
-            makeCopy.ToolTip = tx31;
-            tx31.Content = "Make a copy of this Universe (File).";
+            ToolTip makeCopyToolTip = new ToolTip();
+            makeCopy.ToolTip = makeCopyToolTip;
+            makeCopyToolTip.Content = "Make a copy of this Universe (File).";
             makeCopy.IsEnabled = false;
 
             utilsMenu.Items.Add(importData);
             importData.Header = "_Import Data";
             importData.Click += importDataClick;
-            ToolTip tx26 = new ToolTip();
-            importData.ToolTip = tx26;
-            tx26.Content = "Import data from csv file.";
+            ToolTip importDataToolTip = new ToolTip();
+            importData.ToolTip = importDataToolTip;
+            importDataToolTip.Content = "Import data from csv file.";
             importData.IsEnabled = false;
             
             utilsMenu.Items.Add(exportData);
             exportData.Header = "_Export Data";
             exportData.Click += exportDataClick;
-            ToolTip tx27 = new ToolTip();
-            exportData.ToolTip = tx27;
-            tx27.Content = "Export data to csv file.";
+            ToolTip exportDataToolTip = new ToolTip();
+            exportData.ToolTip = exportDataToolTip;
+            exportDataToolTip.Content = "Export data to csv file.";
             exportData.IsEnabled = false;
             
             utilsMenu.Items.Add(showDeletedEntries);
             showDeletedEntries.Header = "_Show Deleted Entries";
             showDeletedEntries.Click += showDeletedEntriesClick;
-            ToolTip tx29 = new ToolTip();
-            showDeletedEntries.ToolTip = tx29;
-            tx29.Content = "Show all deleted Entries in the Universe since last DeFrag.";
+            ToolTip showDeletedEntriesToolTip = new ToolTip();
+            showDeletedEntries.ToolTip = showDeletedEntriesToolTip;
+            showDeletedEntriesToolTip.Content = "Show all deleted Entries in the Universe since last DeFrag.";
             showDeletedEntries.IsEnabled = false;
 
             utilsMenu.Items.Add(defragTheUniverse);
             defragTheUniverse.Header = "_Defrag Universe";
             defragTheUniverse.Click += defragTheUniverseClick;
-            ToolTip tx32 = new ToolTip();
-            defragTheUniverse.ToolTip = tx32;
-            tx32.Content = "Defragment the Universe file.";
+            ToolTip defragTheUniverseToolTip = new ToolTip();
+            defragTheUniverse.ToolTip = defragTheUniverseToolTip;
+            defragTheUniverseToolTip.Content = "Defragment the Universe file.";
             defragTheUniverse.IsEnabled = false;
 
             //Help Menu
@@ -671,9 +670,9 @@ namespace Garredex
             helpMenu.Items.Add(purchaseLicense);
             purchaseLicense.Header = "_Purchase License";
             purchaseLicense.Click += purchaseLicenseClick;
-            ToolTip tPL = new ToolTip();
-            purchaseLicense.ToolTip = tPL;
-            tPL.Content = "Purchase a License";
+            ToolTip purchaseLicenseToolTip = new ToolTip();
+            purchaseLicense.ToolTip = purchaseLicenseToolTip;
+            purchaseLicenseToolTip.Content = "Purchase a License";
             // The Help items are always enabled, so a licence can be bought or entered while no
             // file is open and while in reader mode.
             purchaseLicense.IsEnabled = true;
@@ -681,17 +680,17 @@ namespace Garredex
             helpMenu.Items.Add(enterLicenseKey);
             enterLicenseKey.Header = "_Enter License Key";
             enterLicenseKey.Click += enterLicenseKeyClick;
-            ToolTip tEL = new ToolTip();
-            enterLicenseKey.ToolTip = tEL;
-            tEL.Content = "Enter the License Key";
+            ToolTip enterLicenseKeyToolTip = new ToolTip();
+            enterLicenseKey.ToolTip = enterLicenseKeyToolTip;
+            enterLicenseKeyToolTip.Content = "Enter the License Key";
             enterLicenseKey.IsEnabled = true;
 
             helpMenu.Items.Add(aboutLansabex);
             aboutLansabex.Header = "_About Lansabex";
             aboutLansabex.Click += aboutClick;
-            ToolTip t211 = new ToolTip();
-            aboutLansabex.ToolTip = t211;
-            t211.Content = "About Lansabex ";
+            ToolTip aboutLansabexToolTip = new ToolTip();
+            aboutLansabex.ToolTip = aboutLansabexToolTip;
+            aboutLansabexToolTip.Content = "About Lansabex ";
             aboutLansabex.IsEnabled = true;
         }
 
@@ -762,9 +761,7 @@ namespace Garredex
 
         private dataComponentEntry CreateDataEntryWindow()
         {
-            dataComponentEntry dct = new dataComponentEntry();
-            
-            return dct;
+            return new dataComponentEntry();
 
         }
 
@@ -801,7 +798,7 @@ namespace Garredex
                 dataEntryWindow.DateTimeInputButton.Click += DateTimeInputEventHandler;
                 dataEntryWindow.DoneWithEntry.Click += DoneEnteringDataEventHandler;
                 dataEntryWindow.CancelEntryCreation.Click += CancelEntryCreationEventHandler;
-                dataEntryWindow.ConnectToOtherEntries.Click += ConnectoToOtherEntriesEventHandler;
+                dataEntryWindow.ConnectToOtherEntries.Click += ConnectToOtherEntriesEventHandler;
                 dataEntryWindow.entryNumber.Text = anEntry.EntryNumber.ToString();
             }
             catch (Exception ex)
@@ -938,15 +935,15 @@ namespace Garredex
             EditEntryNumberWindow1.Close();
             DisableEntriesPartOfMenu();
             EntryToEdit = new Entry();
-            var x = await Universe2.GetEditEntryNumber(EditEntryNumberWindow1, the_text_window);
-            var b = x.result;
-            entryNumber2 = x.entryNumber;
-            EntryToEdit = x.EntryToEdit;
-            entryStatusAttributePosition = x.entryStatusAttributePosition;
+            var editLookup = await Universe2.GetEditEntryNumber(EditEntryNumberWindow1, the_text_window);
+            var entryFound = editLookup.result;
+            entryNumber2 = editLookup.entryNumber;
+            EntryToEdit = editLookup.EntryToEdit;
+            entryStatusAttributePosition = editLookup.entryStatusAttributePosition;
 
             // A failed lookup or an entry number of zero or less is reported as missing and ends
             // the edit without opening the data form.
-            if (b == false || entryNumber2 <= 0)
+            if (entryFound == false || entryNumber2 <= 0)
             {
                 the_text_window.AppendText($" Entry No. {entryNumber2} does not exist.\n");
                 QuitEntry_Click(sender, e);
@@ -1089,7 +1086,7 @@ namespace Garredex
             dataEntryWindow.Close();
         }
 
-        private void ConnectoToOtherEntriesEventHandler(object sender, RoutedEventArgs e)
+        private void ConnectToOtherEntriesEventHandler(object sender, RoutedEventArgs e)
         {
             MessageBox.Show("Connecting to other Entries not yet implemented.", "Connect to Other Entries", MessageBoxButton.OK, MessageBoxImage.Information);
         }
@@ -1340,9 +1337,7 @@ namespace Garredex
         private void FindButton_Click(object sender, RoutedEventArgs e)
         {
             // The search text is split on spaces, so each word becomes its own search term.
-            List<SearchTerms> searchList = new List<SearchTerms>();
-            string searchTextInput = BasicSearchWindow1.TheSearchContent.Text;
-            searchList = ParseSearchTerms(searchTextInput);
+            List<SearchTerms> searchList = ParseSearchTerms(BasicSearchWindow1.TheSearchContent.Text);
             the_text_window.Focus();
             the_text_window.Select(the_text_window.Text.Length, 0);
             Universe2.BasicSearch(the_text_window, searchList);
@@ -1494,9 +1489,7 @@ namespace Garredex
 
         private async void FastFindButton_Click(object sender, RoutedEventArgs e)
         {
-            List<SearchTerms> searchList = new List<SearchTerms>();
-            string searchTextInput = BasicSearchWindow2.TheSearchContent.Text;
-            searchList = ParseSearchTerms(searchTextInput);
+            List<SearchTerms> searchList = ParseSearchTerms(BasicSearchWindow2.TheSearchContent.Text);
             // Fast-Find uses the same term parser as basic search but a separate search routine
             // and cancel call.
             await Universe2.FastFindSearch(the_text_window, searchList);
@@ -1654,7 +1647,7 @@ namespace Garredex
                 GeneralSingleInput1.Show();
                 GeneralSingleInput1.GeneralSingleInputButton1.Click += DeleteEntryWindowClick;
                 GeneralSingleInput1.GeneralSingleInputButton1.Content = "Delete";
-                GeneralSingleInput1.GeneralSingleInputButton2.Click += CancelButton_Click2;
+                GeneralSingleInput1.GeneralSingleInputButton2.Click += CloseDeleteAnEntry_Click;
                 GeneralSingleInput1.GeneralSingleInputButton2.Content = "Cancel";
                 GeneralSingleInput1.Closing += GeneralSingleInputWindowClosing;
             }
@@ -1673,11 +1666,11 @@ namespace Garredex
         private async void DeleteEntryWindowClick(object sender, RoutedEventArgs e)
         {
             string dataInput;
-            long deletenNumber = 0;
+            long entryNumber = 0;
             dataInput = GeneralSingleInput1.GeneralSingleInputBox.Text;
             try
             {
-                deletenNumber = Convert.ToInt64(dataInput);
+                entryNumber = Convert.ToInt64(dataInput);
             }
             catch (Exception ex)
             {
@@ -1686,14 +1679,14 @@ namespace Garredex
                 return;
             }
             GeneralSingleInput1.Close();
-            await Universe2.DeleteUsingTextBoxInput(the_text_window, deletenNumber);
+            await Universe2.DeleteUsingTextBoxInput(the_text_window, entryNumber);
             the_text_window.Focus();
             the_text_window.Select(the_text_window.Text.Length, 0);
             EnableEntriesPartOfMenu();
             e.Handled = true;
         }
 
-        private void CancelButton_Click2(object sender, RoutedEventArgs e)
+        private void CloseDeleteAnEntry_Click(object sender, RoutedEventArgs e)
         {
             GeneralSingleInput1.Close();
             EnableEntriesPartOfMenu();
@@ -1869,10 +1862,10 @@ namespace Garredex
 
         private async void explodeEntryClick(object sender, RoutedEventArgs e)
         {
-            string the_extension = "Explode";
+            string connection_type = "Explode";
             DisableEntriesPartOfMenu();
             Utilities.key_control = true;
-            await Universe2.ConnectionGetter(the_extension, 'x', the_text_window);
+            await Universe2.ConnectionGetter(connection_type, 'x', the_text_window);
             Utilities.key_control = false;
             EnableEntriesPartOfMenu();
             e.Handled = true;
@@ -1938,10 +1931,10 @@ namespace Garredex
 
         private async void implodeEntryClick(object sender, RoutedEventArgs e)
         {
-            string the_extension = "Implode";
+            string connection_type = "Implode";
             DisableEntriesPartOfMenu();
             Utilities.key_control = true;
-            await Universe2.ConnectionGetter(the_extension, 'i', the_text_window);
+            await Universe2.ConnectionGetter(connection_type, 'i', the_text_window);
             Utilities.key_control = false;
             EnableEntriesPartOfMenu();
             e.Handled = true;
@@ -2007,10 +2000,10 @@ namespace Garredex
 
         private async void flatTrackEntryClick(object sender, RoutedEventArgs e)
         {
-            string the_extension = "Flat Track";
+            string connection_type = "Flat Track";
             DisableEntriesPartOfMenu();
             Utilities.key_control = true;
-            await Universe2.ConnectionGetter(the_extension, 'f', the_text_window);
+            await Universe2.ConnectionGetter(connection_type, 'f', the_text_window);
             Utilities.key_control = false;
             EnableEntriesPartOfMenu();
             e.Handled = true;
@@ -2077,10 +2070,10 @@ namespace Garredex
 
         private async void customTrackEntryClick(object sender, RoutedEventArgs e)
         {
-            string the_extension = "Custom Track";
+            string connection_type = "Custom Track";
             DisableEntriesPartOfMenu();
             Utilities.key_control = true;
-            await Universe2.ConnectionGetter(the_extension, 'c', the_text_window);
+            await Universe2.ConnectionGetter(connection_type, 'c', the_text_window);
             Utilities.key_control = false;
             EnableEntriesPartOfMenu();
             e.Handled = true;
@@ -2092,8 +2085,7 @@ namespace Garredex
             DisableEntriesPartOfMenu();
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.Filter = "csv files (*.csv)|*.csv"; // Filter files by extension 
-            var openFileShow = dlg.ShowDialog().GetValueOrDefault();
-            if (openFileShow == true)
+            if (dlg.ShowDialog() == true)
             {
                 try
                 {
@@ -2143,8 +2135,7 @@ namespace Garredex
 
             SaveFileDialog dlg = new SaveFileDialog();
             dlg.Filter = "Export Files (*.csv)|*.csv"; // Filter files by extension 
-            var dsaveFileShow = dlg.ShowDialog().GetValueOrDefault();
-            if (dsaveFileShow == true)
+            if (dlg.ShowDialog() == true)
             {
                 try
                 {
@@ -2274,8 +2265,7 @@ namespace Garredex
             {
                 SaveFileDialog dlg = new SaveFileDialog();
                 dlg.Filter = "Universe Files (*.daj)|*.daj"; // Filter files by extension 
-                var dsaveFileShow = dlg.ShowDialog();
-                if (dsaveFileShow == true)
+                if (dlg.ShowDialog() == true)
                 {
                     string target_universe_file_path_name = dlg.FileName;
                     the_text_window.AppendText($"\n\nCopying the currently-open Universe file {Universe2.FilePathAndName} to\n a new Universe file:  {target_universe_file_path_name}.....\n\n");
