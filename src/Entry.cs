@@ -334,13 +334,13 @@ public async Task<PopulateSearchRtns> AddTextSearchComponent(PopulateSearchRtns 
 {
 String text = "";
 
-GetComponentNameRtns GetComponentNames;
+GetComponentNameRtns component_names;
 
-GetComponentNames.rtn = 0;
-GetComponentNames.component_name_lower = "";
-GetComponentNames.component_name_upper = "";
+component_names.rtn = 0;
+component_names.component_name_lower = "";
+component_names.component_name_upper = "";
 
-GetComponentNames = await GetComponentName (the_text_window);
+component_names = await GetComponentName (the_text_window);
 
 //Enter the text of the component
 the_text_window.AppendText ("Enter the Text Content....." + Command_Processor.the_cursor);
@@ -352,10 +352,10 @@ await Command_Processor.command_receiver (the_text_window);
         text = Command_Processor.the_input;
 
 //Create and add the text component search item to the user components list
-theComponents.Add(new TextData(GetComponentNames.component_name_lower, text));
+theComponents.Add(new TextData(component_names.component_name_lower, text));
 // Text search uses the same text for both bounds, so the lower and upper components hold an
 // identical value.
-UpperBoundsStruct.UpperBounds.theComponents.Add(new TextData(GetComponentNames.component_name_upper, text));
+UpperBoundsStruct.UpperBounds.theComponents.Add(new TextData(component_names.component_name_upper, text));
 NumberOfComponents++;
 UpperBoundsStruct.UpperBounds.NumberOfComponents++;
 UpperBoundsStruct.rtn = 0;
@@ -398,7 +398,7 @@ public async Task<Int32> AddDateTimeComponent(TextBox the_text_window, Int16 mod
 //Component name
 String component_name = "";
 
-GetComponentNameRtns get_component_name = new GetComponentNameRtns ();
+GetComponentNameRtns component_names = new GetComponentNameRtns ();
 
 // Negative modes are folded to positive ones; anything above 2 exits the program, so the switch
 // below sees only 0, 1 or 2.
@@ -423,8 +423,8 @@ await Command_Processor.command_receiver (the_text_window);
     break;
 case 1:
 
-get_component_name = await GetComponentName (the_text_window);
-component_name = get_component_name.component_name_lower;
+component_names = await GetComponentName (the_text_window);
+component_name = component_names.component_name_lower;
 
 //Ask for the "From" date
 the_text_window.AppendText ("Enter the \"From\" date.....\n");
@@ -467,8 +467,8 @@ MessageBox.Show("Incorrect choice -- re-enter...", "Error", MessageBoxButton.OK,
 
 DateTime StoreDateTime;
 String manual_dt;
-DateTime boomerang_date;
-Int64 temp;
+DateTime date_value;
+Int64 date_time_ticks;
 
 if (date_selector == 'N')
 {
@@ -477,7 +477,7 @@ StoreDateTime = DateTime.Now;
 the_text_window.AppendText ("Date-Time \"Now\" = " + StoreDateTime.ToString () + "\n");
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
-        temp = StoreDateTime.Ticks;
+        date_time_ticks = StoreDateTime.Ticks;
 }
 else if (date_selector == 'M')
 {
@@ -501,10 +501,10 @@ else
 {
 // TryParse, feedback and stored output all use the invariant M/d/yyyy H:mm:ss format; for example
 // 07/12/2021 13:45 is echoed as 7/12/2021 13:45:00.
-if (DateTime.TryParse(manual_dt, CultureInfo.InvariantCulture, DateTimeStyles.None, out boomerang_date))
+if (DateTime.TryParse(manual_dt, CultureInfo.InvariantCulture, DateTimeStyles.None, out date_value))
 {
 //Give feedback to user
-the_text_window.AppendText ("Date information entered: " + manual_dt + "\nDate recorded: " + boomerang_date.ToString("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)
+the_text_window.AppendText ("Date information entered: " + manual_dt + "\nDate recorded: " + date_value.ToString("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)
  + "\n");
 the_text_window.Focus ();
 the_text_window.Select (the_text_window.Text.Length, 0);
@@ -518,18 +518,18 @@ the_text_window.Select (the_text_window.Text.Length, 0);
 }
 }
 }
-        // Reached only after a successful TryParse breaks out of the loop, so boomerang_date is
+        // Reached only after a successful TryParse breaks out of the loop, so date_value is
         // set.
-        temp = boomerang_date.Ticks;
+        date_time_ticks = date_value.Ticks;
 }
 else
 {
-temp = 0;
+date_time_ticks = 0;
 MessageBox.Show("Date-Time Entry selection problem.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
 Environment.Exit(-2);
 }
 //Create the Date-Time component and add it to the user components list
-        theComponents.Add(new TheDateTime(component_name, temp));
+        theComponents.Add(new TheDateTime(component_name, date_time_ticks));
 NumberOfComponents++;
 return 0;
 }
@@ -927,9 +927,9 @@ return_values.component_name_lower = "";
 return_values.component_name_upper ="";
 return_values.rtn = 0;
 
-char search_component_name = 'x';
+char include_name_answer = 'x';
 // The loop ends only on 'y' or 'n'; empty input re-prompts.
-while (search_component_name != 'y' && search_component_name != 'n')
+while (include_name_answer != 'y' && include_name_answer != 'n')
 {
 the_text_window.AppendText ("Do you want this Search to include the Component Name?\nEnter 'y' for yes or 'n' for no." + Command_Processor.the_cursor);
 Utilities.last_line_number = the_text_window.LineCount - 1;
@@ -941,7 +941,7 @@ await Command_Processor.command_receiver (the_text_window);
 {
   try
   {
-search_component_name = Command_Processor.the_input[0];
+include_name_answer = Command_Processor.the_input[0];
   }
   catch (Exception caught)
   {
@@ -952,9 +952,9 @@ search_component_name = Command_Processor.the_input[0];
   
   // The character can be 0 only if the input started with a NUL character; otherwise it is lowered
   // so 'Y' and 'N' are accepted.
-  if (search_component_name != 0)
+  if (include_name_answer != 0)
   {
-        search_component_name = Char.ToLower (search_component_name);
+        include_name_answer = Char.ToLower (include_name_answer);
   }
 }
 
@@ -962,7 +962,7 @@ search_component_name = Command_Processor.the_input[0];
 
 
 //Get the Name of the component; if a desire to search by that was chosen
-if (search_component_name == 'y')
+if (include_name_answer == 'y')
 {
 
 //Enter the Name to search terms of the Name
@@ -993,8 +993,8 @@ return return_values;
 private async Task<GetComponentUnitsStruct> GetComponentUnits(GetComponentUnitsStruct ComponentUnitsStruct, TextBox the_text_window)
 {
 
-char search_component_units = 'x';
-while (search_component_units != 'y' && search_component_units != 'n')
+char include_units_answer = 'x';
+while (include_units_answer != 'y' && include_units_answer != 'n')
 {
 the_text_window.AppendText ("Do you want this Search to include the Component Units?\nEnter 'y' for yes or 'n' for no" + Command_Processor.the_cursor);
 Utilities.last_line_number = the_text_window.LineCount - 1;
@@ -1004,13 +1004,13 @@ the_text_window.Select (the_text_window.Text.Length, 0);
 await Command_Processor.command_receiver (the_text_window);
         if (Command_Processor.the_input != "")
 {
-search_component_units = Command_Processor.the_input[0];
-search_component_units = Char.ToLower (search_component_units);
+include_units_answer = Command_Processor.the_input[0];
+include_units_answer = Char.ToLower (include_units_answer);
 }
 }
 
 //Get the Units; if a desire to search by that was chosen
-if (search_component_units == 'y')
+if (include_units_answer == 'y')
 {
 
 //Enter the component units
@@ -1039,18 +1039,18 @@ public Entry EntryCopy()
 {
 // A new entry with new component objects, so editing the copy's list leaves this entry's list
 // unchanged.
-Entry e = new Entry();
+Entry entry_copy = new Entry();
 
-            e.EntryNumber = EntryNumber;
-            e.FastFind = FastFind;
-            e.EntrySize = EntrySize;
+            entry_copy.EntryNumber = EntryNumber;
+            entry_copy.FastFind = FastFind;
+            entry_copy.EntrySize = EntrySize;
             // EntryNumber is assigned twice; the second assignment changes nothing.
-            e.EntryNumber = EntryNumber;
-            e.Status = Status;
+            entry_copy.EntryNumber = EntryNumber;
+            entry_copy.Status = Status;
             // Starts at 0 and is counted up per copied component so the total can be checked
             // against the source.
-            e.NumberOfComponents = 0;
-e.EntryName = EntryName;
+            entry_copy.NumberOfComponents = 0;
+entry_copy.EntryName = EntryName;
 
 //Iterate through the Components and copy them
 foreach (Components item in theComponents)
@@ -1059,7 +1059,7 @@ foreach (Components item in theComponents)
 NumericData numeric_item = item as NumericData;
 if (numeric_item != null)
 {
-e.theComponents.Add(new NumericData(numeric_item.ComponentName, numeric_item.NumericValue, numeric_item.Units));
+entry_copy.theComponents.Add(new NumericData(numeric_item.ComponentName, numeric_item.NumericValue, numeric_item.Units));
 }
 else
 {
@@ -1067,7 +1067,7 @@ else
 TextData text_item = item as TextData;
 if (text_item != null)
 {
-e.theComponents.Add(new TextData(text_item.ComponentName, text_item.TextValue));
+entry_copy.theComponents.Add(new TextData(text_item.ComponentName, text_item.TextValue));
 }
 else
 {
@@ -1075,7 +1075,7 @@ else
 TheDateTime datetime_item = item as TheDateTime;
 if (datetime_item != null)
 {
-e.theComponents.Add(new TheDateTime(datetime_item.ComponentName, datetime_item.DateTimeTicks));
+entry_copy.theComponents.Add(new TheDateTime(datetime_item.ComponentName, datetime_item.DateTimeTicks));
 }
 else
 {
@@ -1083,7 +1083,7 @@ ConnectionData connection_item = item as ConnectionData;
 if (connection_item !=null)
 {
 // The last argument is passed as 0 rather than copied from the source item.
-e.theComponents.Add(new ConnectionData(connection_item.ComponentName, connection_item.ComponentType, connection_item.ConnectionEntryNumber, 
+entry_copy.theComponents.Add(new ConnectionData(connection_item.ComponentName, connection_item.ComponentType, connection_item.ConnectionEntryNumber, 
         connection_item.ConnectionEntryName, connection_item.ReferenceDesignator, connection_item.ReciprocalComponentName, connection_item.ReciprocalReferenceDesignator, 0));
 }
 else
@@ -1094,36 +1094,31 @@ Environment.Exit(-20);
 }
 }
 }
-e.NumberOfComponents++;
+entry_copy.NumberOfComponents++;
 }
 
 // The copy counts one per component it adds; a mismatch means NumberOfComponents had drifted from
 // the list, and the program exits.
-if (e.NumberOfComponents != NumberOfComponents)
+if (entry_copy.NumberOfComponents != NumberOfComponents)
 {
 MessageBox.Show("Component Count mismatch in EntryCopy().", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
 Environment.Exit(-20);
 }
 
-return e;
+return entry_copy;
 }
 
 //Copies the header data and Components of another Entry into this Entry
 public Int16 EntryCopy_II(Entry EntryToCopy)
 {
 //Place the Header data in this Entry
-Int64 the_Entry_Number = EntryToCopy.EntryNumber;
-String the_FastFind = EntryToCopy.FastFind;
-Int64 the_EntrySize = EntryToCopy.EntrySize;
-Char the_Status = EntryToCopy.Status;
 int the_NumberOfComponents = 0;
-String the_EntryName = EntryToCopy.EntryName;
             
-EntryNumber = the_Entry_Number;
-FastFind = the_FastFind;
-EntrySize = the_EntrySize;
-Status = the_Status;
-EntryName = the_EntryName;
+EntryNumber = EntryToCopy.EntryNumber;
+FastFind = EntryToCopy.FastFind;
+EntrySize = EntryToCopy.EntrySize;
+Status = EntryToCopy.Status;
+EntryName = EntryToCopy.EntryName;
 
 //Iterate through the "to-be-copied" Entry's Components and copy them
 foreach (Components item in EntryToCopy.theComponents)
@@ -1132,10 +1127,7 @@ foreach (Components item in EntryToCopy.theComponents)
 NumericData numeric_item = item as NumericData;
 if (numeric_item != null)
 {
-    String the_name = numeric_item.ComponentName;
-    Decimal the_value = numeric_item.NumericValue;
-    String the_units = numeric_item.Units;
-    theComponents.Add(new NumericData(the_name, the_value, the_units));
+    theComponents.Add(new NumericData(numeric_item.ComponentName, numeric_item.NumericValue, numeric_item.Units));
 
 }
 else
@@ -1144,9 +1136,7 @@ else
 TextData text_item = item as TextData;
 if (text_item != null)
 {
-    String the_name = text_item.ComponentName;
-    String the_text = text_item.TextValue;
-theComponents.Add(new TextData(the_name, the_text));
+theComponents.Add(new TextData(text_item.ComponentName, text_item.TextValue));
 }
 else
 {
@@ -1156,9 +1146,7 @@ TheDateTime datetime_item = item as TheDateTime;
 if (datetime_item != null)
 {
 
-String the_name = datetime_item.ComponentName;
-Int64 the_ticks = datetime_item.DateTimeTicks;
-theComponents.Add(new TheDateTime(the_name, the_ticks));
+theComponents.Add(new TheDateTime(datetime_item.ComponentName, datetime_item.DateTimeTicks));
 }
 else
 {
@@ -1166,16 +1154,8 @@ ConnectionData connection_item = item as ConnectionData;
 if (connection_item !=null)
 {
 
-String the_name = connection_item.ComponentName;
-Char the_ctype = connection_item.ComponentType;
-Int64 the_entry_no = connection_item.ConnectionEntryNumber;
-String the_entry_name = connection_item.ConnectionEntryName;
-String the_ref = connection_item.ReferenceDesignator;
-String the_recip_name = connection_item.ReciprocalComponentName;
-String the_recip_ref = connection_item.ReciprocalReferenceDesignator;
-
-theComponents.Add(new ConnectionData(the_name, the_ctype, the_entry_no, 
-        the_entry_name, the_ref, the_recip_name, the_recip_ref, 0));
+theComponents.Add(new ConnectionData(connection_item.ComponentName, connection_item.ComponentType, connection_item.ConnectionEntryNumber, 
+        connection_item.ConnectionEntryName, connection_item.ReferenceDesignator, connection_item.ReciprocalComponentName, connection_item.ReciprocalReferenceDesignator, 0));
 }
 else
 {
@@ -1252,9 +1232,9 @@ else
 if (item is TheDateTime)
 {
 TheDateTimeAccess = (TheDateTime)item;
-DateTime boomerang_date = new DateTime (TheDateTimeAccess.DateTimeTicks);
+DateTime date_value = new DateTime (TheDateTimeAccess.DateTimeTicks);
 
-            return_string += $"{TheDateTimeAccess.ComponentName}: {boomerang_date.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)}      ";
+            return_string += $"{TheDateTimeAccess.ComponentName}: {date_value.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)}      ";
 
 printed_something = true;
 }
@@ -1298,7 +1278,7 @@ Int32 implosion_holder = 0;
 Int32 flattrack_holder = 0;
 Int32 custom_holder = 0;
 
-String entries_held = "";
+String entry_word = "";
 
 // Only 'a' (active) and 'd' (deleted) are valid statuses; any other ends the program.
 switch (Status)
@@ -1354,11 +1334,11 @@ else
 if (item is TheDateTime)
 {
 TheDateTimeAccess = (TheDateTime)item;
-DateTime boomerang_date = new DateTime (TheDateTimeAccess.DateTimeTicks);
+DateTime date_value = new DateTime (TheDateTimeAccess.DateTimeTicks);
 
             // Unlike the other date displays, this format adds the invariant AM/PM marker after a
             // 24-hour time, for example 7/12/2021 13:45:32 PM.
-            return_string += $"{TheDateTimeAccess.ComponentName}: {boomerang_date.ToString ("M/d/yyyy H:mm:ss tt", CultureInfo.InvariantCulture)}      ";
+            return_string += $"{TheDateTimeAccess.ComponentName}: {date_value.ToString ("M/d/yyyy H:mm:ss tt", CultureInfo.InvariantCulture)}      ";
 
 printed_something = true;
 }
@@ -1540,13 +1520,13 @@ if (explosion_holder != 0)
 // The word is picked for each count; for example 1 gives "Entry" and 3 gives "Entries".
 if (explosion_holder > 1)
 {
-entries_held = "Entries";
+entry_word = "Entries";
 }
 else
 {
-entries_held = "Entry";
+entry_word = "Entry";
 }
-return_string += $"Explodes to {explosion_holder} {entries_held}. ";
+return_string += $"Explodes to {explosion_holder} {entry_word}. ";
 printed_something = true;
 }
 
@@ -1554,13 +1534,13 @@ if (implosion_holder != 0)
 {
 if (implosion_holder > 1)
 {
-entries_held = "Entries";
+entry_word = "Entries";
 }
 else
 {
-entries_held = "Entry";
+entry_word = "Entry";
 }
-return_string += $"Implodes to {implosion_holder} {entries_held}. ";
+return_string += $"Implodes to {implosion_holder} {entry_word}. ";
 printed_something = true;
 }
 
@@ -1568,13 +1548,13 @@ if (flattrack_holder != 0)
 {
 if (flattrack_holder > 1)
 {
-entries_held = "Entries";
+entry_word = "Entries";
 }
 else
 {
-entries_held = "Entry";
+entry_word = "Entry";
 }
-return_string += $"Flat-Tracks to {flattrack_holder} {entries_held}. ";
+return_string += $"Flat-Tracks to {flattrack_holder} {entry_word}. ";
 printed_something = true;
 }
 
@@ -1582,13 +1562,13 @@ if (custom_holder != 0)
 {
 if (custom_holder > 1)
 {
-entries_held = "Entries";
+entry_word = "Entries";
 }
 else
 {
-entries_held = "Entry";
+entry_word = "Entry";
 }
-return_string += $"Custom Tracks to {custom_holder} {entries_held}. ";
+return_string += $"Custom Tracks to {custom_holder} {entry_word}. ";
 printed_something = true;
 }
 
@@ -1653,8 +1633,8 @@ public String ListComponents (ref Int32 component_number)
                 if (item is TheDateTime)
                     {
                     TheDateTimeAccess = (TheDateTime)item;
-                DateTime boomerang_date = new DateTime (TheDateTimeAccess.DateTimeTicks);
-                return_string += $"{component_number}. {TheDateTimeAccess.ComponentName}: {boomerang_date.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)}      \n";
+                DateTime date_value = new DateTime (TheDateTimeAccess.DateTimeTicks);
+                return_string += $"{component_number}. {TheDateTimeAccess.ComponentName}: {date_value.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture)}      \n";
 
 
                 component_number++;
@@ -1826,8 +1806,8 @@ else
 TheDateTime as_datetime = the_component as TheDateTime;
 if (as_datetime != null)
 {
-DateTime boomerang_date = new DateTime (as_datetime.DateTimeTicks);
-                the_text_window.AppendText (as_datetime.ComponentName + ": " + boomerang_date.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture) + "\n");
+DateTime date_value = new DateTime (as_datetime.DateTimeTicks);
+                the_text_window.AppendText (as_datetime.ComponentName + ": " + date_value.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture) + "\n");
 }
 else
 {
@@ -2242,9 +2222,9 @@ else
 TheDateTime datetime_item = item as TheDateTime;
 if (datetime_item != null)
 {
-DateTime boomerang_date = new DateTime (datetime_item.DateTimeTicks);
+DateTime date_value = new DateTime (datetime_item.DateTimeTicks);
 // Dates are written in the invariant M/d/yyyy H:mm:ss form; for example 7/12/2021 13:45:32.
-entry_export_string += boomerang_date.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture) + (char) 9;
+entry_export_string += date_value.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture) + (char) 9;
 }
 else
 {
@@ -2314,8 +2294,8 @@ else
 TheDateTime datetime_item = item as TheDateTime;
 if (datetime_item != null)
 {
-DateTime boomerang_date = new DateTime (datetime_item.DateTimeTicks);
-entry_export_string += boomerang_date.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture) + ",";
+DateTime date_value = new DateTime (datetime_item.DateTimeTicks);
+entry_export_string += date_value.ToString ("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture) + ",";
 }
 else
 {
@@ -2346,8 +2326,7 @@ Boolean contained_a_comma = false;
 stringToPrep = stringToPrep.Replace("\r\n", "");
 
  //Double-Up any stray double-quotes
-int index_of_quote = stringToPrep.IndexOf ('"');
-if (index_of_quote != -1)
+if (stringToPrep.IndexOf ('"') != -1)
 {
 // Each double quote is doubled so that, once the field is wrapped in quotes, a CSV reader reads it
 // back as one quote; for example a"b becomes "a""b".
@@ -2355,8 +2334,7 @@ stringToPrep = stringToPrep.Replace("\"", "\"\"");
 was_double_quoted = true;
 }
 
-int index_of_comma = stringToPrep.IndexOf (',');
-if (index_of_comma != -1)
+if (stringToPrep.IndexOf (',') != -1)
 {
 contained_a_comma = true;
 }
@@ -2426,9 +2404,9 @@ else
 if (item is TheDateTime)
 {
 TheDateTimeAccess = (TheDateTime)item;
-DateTime boomerang_date = new DateTime (TheDateTimeAccess.DateTimeTicks);
+DateTime date_value = new DateTime (TheDateTimeAccess.DateTimeTicks);
 
-DataInputWindow1.TheDateData(true, TheDateTimeAccess.ComponentName, boomerang_date);
+DataInputWindow1.TheDateData(true, TheDateTimeAccess.ComponentName, date_value);
 }
 else
 {
