@@ -38,7 +38,7 @@ namespace Garredex
 
             try
             {
-                long x = 0;
+                long entryNumberToEdit = 0;
 
                 // The stream, writer and reader are assigned to the class fields stream_1,
                 // write_access_1 and read_access_1. RetrieveEntryNumber_2, DeleteEntryPropagated2
@@ -79,7 +79,7 @@ namespace Garredex
                                 // Convert.ToInt64 throws on non-numeric or out-of-range text. The
                                 // catch turns that into a re-prompt rather than an abort of the
                                 // whole edit.
-                                x = Convert.ToInt64(dt);
+                                entryNumberToEdit = Convert.ToInt64(dt);
 
                             }
                             catch (Exception)
@@ -98,13 +98,13 @@ namespace Garredex
                             // On success this fills EntryToEdit and entryStatusPosition, the file
                             // offset of the entry's status. That offset is what lets
                             // DeleteEntryPropagated2 retire the old record later.
-                            bool retrieve_result = RetrieveEntryNumber_2(x, ref EntryToEdit, ref entryStatusPosition);
+                            bool retrieve_result = RetrieveEntryNumber_2(entryNumberToEdit, ref EntryToEdit, ref entryStatusPosition);
 
                             if (retrieve_result == false)
                             {
                                 MessageBoxResult query_result;
 
-                                query_result = MessageBox.Show($"Entry {x} is not active in the {UniverseName} Universe. Try another Entry Number?", "Confirmation",
+                                query_result = MessageBox.Show($"Entry {entryNumberToEdit} is not active in the {UniverseName} Universe. Try another Entry Number?", "Confirmation",
                                                  MessageBoxButton.YesNo);
 
                                 if (query_result == MessageBoxResult.Yes)
@@ -396,7 +396,7 @@ namespace Garredex
 
             List<string> TagStmt = new();
 
-            List<string> ColumnDefinition = new();
+            List<string> ColumnTypes = new();
 
             bool importing_entry_names = false;
 
@@ -404,7 +404,7 @@ namespace Garredex
 
             decimal numeric_data = 0.0M;
 
-            bool print_flag = false;
+            bool data_line_ready = false;
 
             // The file is counted once here and then read again line by line. The header line is
             // excluded from the count printed below (total_lines - 1).
@@ -534,17 +534,17 @@ namespace Garredex
 
                                         DataLineFields.Add(InputLineFields[i]);
 
-                                        // print_flag is set only when a data line has at least one
+                                        // data_line_ready is set only when a data line has at least one
                                         // field, and it is cleared after each stored entry.
                                         // Because of this the header line itself never creates an
                                         // entry.
-                                        print_flag = true;
+                                        data_line_ready = true;
 
                                     }
 
                                 }
 
-                                if (print_flag)
+                                if (data_line_ready)
                                 {
 
                                     Entry DataEntry = new();
@@ -594,11 +594,11 @@ namespace Garredex
 
                                             DataEntry.EntryName = DataLineFields[i];
 
-                                            // Column 0 keeps its place in ColumnDefinition, so the
+                                            // Column 0 keeps its place in ColumnTypes, so the
                                             // types stay aligned with the data columns.
                                             if (line_number == 2)
                                             {
-                                                ColumnDefinition.Add("Entry Name");
+                                                ColumnTypes.Add("Entry Name");
                                             }
 
                                         }
@@ -608,9 +608,9 @@ namespace Garredex
                                             // Types are recorded from line 2 in column order. From
                                             // line 3 on, each value must match the type its column
                                             // got on line 2, or the import aborts with -1.
-                                            if (line_number > 2 && ColumnDefinition[i] != "Date-Time")
+                                            if (line_number > 2 && ColumnTypes[i] != "Date-Time")
                                             {
-                                                MessageBox.Show($"Import Failed: trying to put Date-Time data into {ColumnDefinition[i]} column# {i + 1} at line #{line_number} .", "Abort", MessageBoxButton.OK,
+                                                MessageBox.Show($"Import Failed: trying to put Date-Time data into {ColumnTypes[i]} column# {i + 1} at line #{line_number} .", "Abort", MessageBoxButton.OK,
                                                    MessageBoxImage.Warning);
 
                                                 return -1;
@@ -623,16 +623,16 @@ namespace Garredex
 
                                             if (line_number == 2)
                                             {
-                                                ColumnDefinition.Add("Date-Time");
+                                                ColumnTypes.Add("Date-Time");
                                             }
 
                                         }
                                         else if (decimal.TryParse(DataLineFields[i], out numeric_data))
                                         {
 
-                                            if (line_number > 2 && ColumnDefinition[i] != "Numeric")
+                                            if (line_number > 2 && ColumnTypes[i] != "Numeric")
                                             {
-                                                MessageBox.Show($"Import Failed: trying to put Numeric data into {ColumnDefinition[i]} column #{i + 1} at line #{line_number} .", "Abort", MessageBoxButton.OK,
+                                                MessageBox.Show($"Import Failed: trying to put Numeric data into {ColumnTypes[i]} column #{i + 1} at line #{line_number} .", "Abort", MessageBoxButton.OK,
                                                    MessageBoxImage.Warning);
 
                                                 return -1;
@@ -648,7 +648,7 @@ namespace Garredex
 
                                             if (line_number == 2)
                                             {
-                                                ColumnDefinition.Add("Numeric");
+                                                ColumnTypes.Add("Numeric");
                                             }
 
 
@@ -656,9 +656,9 @@ namespace Garredex
                                         else
                                         {
 
-                                            if (line_number > 2 && ColumnDefinition[i] != "Text")
+                                            if (line_number > 2 && ColumnTypes[i] != "Text")
                                             {
-                                                MessageBox.Show($"Import Failed: trying to put Text data into {ColumnDefinition[i]} column #{i + 1} at line #{line_number} .", "Abort", MessageBoxButton.OK,
+                                                MessageBox.Show($"Import Failed: trying to put Text data into {ColumnTypes[i]} column #{i + 1} at line #{line_number} .", "Abort", MessageBoxButton.OK,
                                                    MessageBoxImage.Warning);
 
                                                 return -1;
@@ -671,7 +671,7 @@ namespace Garredex
 
                                             if (line_number == 2)
                                             {
-                                                ColumnDefinition.Add("Text");
+                                                ColumnTypes.Add("Text");
                                             }
 
                                         }
@@ -682,7 +682,7 @@ namespace Garredex
                                     // connections.
                                     StoreAnEntrySimple_1(DataEntry);
 
-                                    print_flag = false;
+                                    data_line_ready = false;
                                 }
                             }
 

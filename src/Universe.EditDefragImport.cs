@@ -37,7 +37,7 @@ namespace Garredex
                     {
                         while (true)
                         {
-                            // 1 Get input
+                            // Get input
                             the_text_window.Focus();
                             the_text_window.Select(the_text_window.Text.Length, 0);
                             the_text_window.AppendText("Enter the Entry Number of the Entry to edit.");
@@ -48,12 +48,12 @@ namespace Garredex
                             await Command_Processor.command_receiver(the_text_window);
                             string inputLine = Command_Processor.the_input;
 
-                            long x;
+                            long entryNumberToEdit;
                             try
                             {
                                 // Non-numeric or out-of-range input throws, and the loop asks
                                 // again.
-                                x = Convert.ToInt64(inputLine);
+                                entryNumberToEdit = Convert.ToInt64(inputLine);
                             }
                             catch (Exception)
                             {
@@ -65,10 +65,10 @@ namespace Garredex
                             // On success, EntryToEdit and entryStatusPosition are filled through
                             // ref. Otherwise only Yes asks again, and No returns without touching
                             // the file.
-                            if (!RetrieveEntryNumber_2(x, ref EntryToEdit, ref entryStatusPosition))
+                            if (!RetrieveEntryNumber_2(entryNumberToEdit, ref EntryToEdit, ref entryStatusPosition))
                             {
                                 MessageBoxResult wantToRetry =
-                                    MessageBox.Show($"Entry {x} is not active in the {UniverseName} " +
+                                    MessageBox.Show($"Entry {entryNumberToEdit} is not active in the {UniverseName} " +
                                         "Universe. Try another Entry Number?",
                                         "Confirmation", MessageBoxButton.YesNo);
                                 if (wantToRetry == MessageBoxResult.Yes)
@@ -276,7 +276,7 @@ namespace Garredex
             List<string> HeaderLineFields = [];
             List<string> DataLineFields = [];
             List<string> InputLineFields = [];
-            List<string> ColumnDefinition = [];
+            List<string> ColumnTypes = [];
 
             string input_line;
 
@@ -284,7 +284,7 @@ namespace Garredex
 
             long line_number = 0;
             decimal decimal_value = 0.0m;
-            bool print_flag = false;
+            bool data_line_ready = false;
 
             using StreamReader import_file = new StreamReader(file_path_and_name);
 
@@ -363,11 +363,11 @@ namespace Garredex
                                         DataLineFields.Add(InputLineFields[i]);
                                         // The parser always returns at least one field, so every
                                         // data line sets this flag.
-                                        print_flag = true;
+                                        data_line_ready = true;
                                     }
                                 }
 
-                                if (print_flag)
+                                if (data_line_ready)
                                 {
                                     Entry new_entry = new Entry();
 
@@ -408,10 +408,10 @@ namespace Garredex
                                             new_entry.EntryName = DataLineFields[i];
                                             if (line_number == 2)
                                             {
-                                                // With the name column present, ColumnDefinition
+                                                // With the name column present, ColumnTypes
                                                 // index 0 is "Entry Name", so its indexes stay
                                                 // aligned with the data columns.
-                                                ColumnDefinition.Add("Entry Name");
+                                                ColumnTypes.Add("Entry Name");
                                             }
                                         }
                                         else
@@ -419,64 +419,64 @@ namespace Garredex
                                             DateTime.TryParse(DataLineFields[i], out DateTime dt_value))
                                         {
                                             if (line_number > 2 &&
-                                                ColumnDefinition[i] != "Date-Time")
+                                                ColumnTypes[i] != "Date-Time")
                                             {
                                                 MessageBox.Show($"Import Failed: trying to put Date-Time data into " +
-                                                    $"{ColumnDefinition[i]} column# {i + 1} at line #{line_number} .",
+                                                    $"{ColumnTypes[i]} column# {i + 1} at line #{line_number} .",
                                                     "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
                                                 return -1;
                                             }
                                             string name = HeaderLineFields[i];
                                             // The date-time is kept as its tick count.
-                                            new_entry.theComponents.Add((Components)new TheDateTime(name, dt_value.Ticks));
+                                            new_entry.theComponents.Add(new TheDateTime(name, dt_value.Ticks));
                                             ++new_entry.NumberOfComponents;
                                             if (line_number == 2)
                                             {
-                                                ColumnDefinition.Add("Date-Time");
+                                                ColumnTypes.Add("Date-Time");
                                             }
                                         }
                                         else
                                         if (decimal.TryParse(DataLineFields[i], out decimal_value))
                                         {
                                             if (line_number > 2 &&
-                                                ColumnDefinition[i] != "Numeric")
+                                                ColumnTypes[i] != "Numeric")
                                             {
                                                 MessageBox.Show($"Import Failed: trying to put Numeric data into " +
-                                                    $"{ColumnDefinition[i]} column #{i + 1} at line #{line_number} .",
+                                                    $"{ColumnTypes[i]} column #{i + 1} at line #{line_number} .",
                                                     "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
                                                 return -1;
                                             }
                                             string name = HeaderLineFields[i];
                                             string units = "";
-                                            new_entry.theComponents.Add((Components)new NumericData(name, decimal_value, units));
+                                            new_entry.theComponents.Add(new NumericData(name, decimal_value, units));
                                             ++new_entry.NumberOfComponents;
                                             if (line_number == 2)
                                             {
-                                                ColumnDefinition.Add("Numeric");
+                                                ColumnTypes.Add("Numeric");
                                             }
                                         }
                                         else
                                         {
                                             if (line_number > 2 &&
-                                                ColumnDefinition[i] != "Text")
+                                                ColumnTypes[i] != "Text")
                                             {
                                                 MessageBox.Show($"Import Failed: trying to put Text data into " +
-                                                    $"{ColumnDefinition[i]} column #{i + 1} at line #{line_number} .",
+                                                    $"{ColumnTypes[i]} column #{i + 1} at line #{line_number} .",
                                                     "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
                                                 return -1;
                                             }
                                             string name = HeaderLineFields[i];
-                                            new_entry.theComponents.Add((Components)new TextData(name, DataLineFields[i]));
+                                            new_entry.theComponents.Add(new TextData(name, DataLineFields[i]));
                                             ++new_entry.NumberOfComponents;
                                             if (line_number == 2)
                                             {
-                                                ColumnDefinition.Add("Text");
+                                                ColumnTypes.Add("Text");
                                             }
                                         }
                                     }
                                     StoreAnEntrySimple_1(new_entry);
 
-                                    print_flag = false;
+                                    data_line_ready = false;
                                 }
 
                             }  // closes while loop for reading header plus data file...
@@ -512,20 +512,20 @@ namespace Garredex
             bool newfieldflag = true;
             bool instring = false;
             bool seenOneLiteral = false;
-            bool makeanewprobablynull = true;
+            bool fieldEnded = true;
 
             string newfield = "";
             foreach (char a in input_line)
             {
                 // Field state is reset on the character after a field ends, not at the comma
                 // itself.
-                if (makeanewprobablynull)
+                if (fieldEnded)
                 {
                     newfield = "";
                     newfieldflag = true;
                     instring = false;
                     seenOneLiteral = false;
-                    makeanewprobablynull = false;
+                    fieldEnded = false;
                 }
                 // Leading spaces are skipped only until the first other character. Spaces inside
                 // or after a value are kept here.
@@ -553,7 +553,7 @@ namespace Garredex
                     if (a == ',')
                     {
                         InputLineFields.Add("");
-                        makeanewprobablynull = true;
+                        fieldEnded = true;
                     }
                     else
                     if (a == '"')
@@ -574,7 +574,7 @@ namespace Garredex
                     if (!instring || seenOneLiteral)
                     {
                         InputLineFields.Add(newfield);
-                        makeanewprobablynull = true;
+                        fieldEnded = true;
                     }
                     else
                     {
@@ -610,7 +610,7 @@ namespace Garredex
             }
             // The last field is added here because no comma follows it. An empty line, or a comma
             // at the end of the line, yields one empty field.
-            InputLineFields.Add(makeanewprobablynull ? "" : newfield);
+            InputLineFields.Add(fieldEnded ? "" : newfield);
             return InputLineFields;
         }
         /// <summary>

@@ -22,7 +22,7 @@ namespace Garredex
 			long entryStatusAttributePosition = 0;
 			long entryNumberToEdit = 0;
 			bool entryExists = false;
-			bool control = true;
+			bool isValidNumber = true;
 
 
 			try
@@ -30,11 +30,11 @@ namespace Garredex
 				// The data file is opened for reading and writing, and is created if it is
 				// missing, before the lookup. The lookup relies on stream_1 and its reader and
 				// writer being open; they are disposed when this block ends.
-				using ((stream_1 = new FileStream(this.FilePathAndName, FileMode.OpenOrCreate, FileAccess.ReadWrite)))
+				using (stream_1 = new FileStream(this.FilePathAndName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
 				{
-					using ((write_access_1 = new BinaryWriter(stream_1)))
+					using (write_access_1 = new BinaryWriter(stream_1))
 					{
-						using ((read_access_1 = new BinaryReader(stream_1)))
+						using (read_access_1 = new BinaryReader(stream_1))
 						{
 
 							try
@@ -43,13 +43,13 @@ namespace Garredex
 							}
 							catch (Exception)
 							{
-								control = false;
+								isValidNumber = false;
 							}
 							// Entry numbers start at 1, so zero and negative values are rejected
 							// the same way as text that does not parse.
-							if (control && entryNumberToEdit <= 0) control = false;
+							if (isValidNumber && entryNumberToEdit <= 0) isValidNumber = false;
 
-							if (control)
+							if (isValidNumber)
 							{
 								try
 								{
@@ -112,12 +112,12 @@ namespace Garredex
 			List<string> fast_find_list = [];
 
 
-			long l = 0;
+			long line_number = 0;
 			long number_of_lines_in_file = 0;
-			decimal d; long f;
+			decimal numeric_value;
 			short max_number_of_components = 0;
 
-			bool first_line_has_been_created = false;
+			bool data_line_ready = false;
 
 			string SingleLineFromTheFile = "";
 			using StreamReader sr = new StreamReader(file_path_and_name);
@@ -126,11 +126,11 @@ namespace Garredex
 
 			try
 			{
-				using ((stream_1 = new FileStream(this.FilePathAndName, FileMode.OpenOrCreate, FileAccess.ReadWrite)))
+				using (stream_1 = new FileStream(this.FilePathAndName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
 				{
-					using ((write_access_1 = new BinaryWriter(stream_1)))
+					using (write_access_1 = new BinaryWriter(stream_1))
 					{
-						using ((read_access_1 = new BinaryReader(stream_1)))
+						using (read_access_1 = new BinaryReader(stream_1))
 						{
 							the_text_window.AppendText($"\n\nImporting File {Path.GetFileName(file_path_and_name)} with {number_of_lines_in_file - 1} lines.  \n");
 							the_text_window.AppendText($"Working on It.......\n");
@@ -140,26 +140,26 @@ namespace Garredex
 							SingleLineFromTheFile = "";
 							while (true)
 							{
-								// l is the 1-based number of the line just read; it is used in
+								// line_number is the 1-based number of the line just read; it is used in
 								// messages and progress. If the first read finds nothing, the file
 								// is empty and has no header.
-								l++;
+								line_number++;
 								if ((SingleLineFromTheFile = sr.ReadLine()) == null)
 								{
-									if (l == 1)
+									if (line_number == 1)
 									{
 										MessageBox.Show("Missing Header Line at beginning of file.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
 										return -1;
 									}
 									break;
 								}
-								if (l % 1000 == 0)
+								if (line_number % 1000 == 0)
 								{
 									// Every 1000 lines the loop yields so the UI can repaint the
 									// progress text. Example: at line 5000 of 10000 it shows 50%
 									// Done.
 									await Task.Delay(1);
-									int progress = (int)((double)l / (double)number_of_lines_in_file * 100);
+									int progress = (int)((double)line_number / number_of_lines_in_file * 100);
 									the_text_window.AppendText($"{progress}% Done\n");
 									the_text_window.Focus();
 									the_text_window.Select(the_text_window.Text.Length, 0);
@@ -173,7 +173,7 @@ namespace Garredex
 								// fast-find fields.
 								if (aTabular_File_row.Count() < 3)
 								{
-									MessageBox.Show($"Invalid csv line: less than 3 fields in line at line # {l}.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
+									MessageBox.Show($"Invalid csv line: less than 3 fields in line at line # {line_number}.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
 									max_number_of_components = 0;
 									return -1;
 								}
@@ -203,7 +203,7 @@ namespace Garredex
 
 								//-------------- Do Entry
 
-								if (long.TryParse(first_field[0], out f) || first_field[0] == "")
+								if (long.TryParse(first_field[0], out _) || first_field[0] == "")
 								{
 									value_string_list.Clear();
 
@@ -211,15 +211,15 @@ namespace Garredex
 									for (int i = 0; i < aTabular_File_row.Count(); i++)// For the data line.
 									{
 										value_string_list.Add(aTabular_File_row[i]);
-										first_line_has_been_created = true;
+										data_line_ready = true;
 									}
 								}
 								else
 								{
-									MessageBox.Show($"Invalid Input Line # {l}.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
+									MessageBox.Show($"Invalid Input Line # {line_number}.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
 									return -1;
 								}
-								if (first_line_has_been_created)
+								if (data_line_ready)
 								{
 									Entry TheEntry = new Entry();
 									// A data line must have exactly as many fields as the current
@@ -227,7 +227,7 @@ namespace Garredex
 									// before any header fails here.
 									if (header_string_list.Count() != value_string_list.Count())
 									{
-										MessageBox.Show($"Invalid Data Line or Header Line at line # {l} . The number of fields in the Header Line {header_string_list.Count()} must = the number of fields in the Data Line {value_string_list.Count()}.", "Abort",
+										MessageBox.Show($"Invalid Data Line or Header Line at line # {line_number} . The number of fields in the Header Line {header_string_list.Count()} must = the number of fields in the Data Line {value_string_list.Count()}.", "Abort",
 														MessageBoxButton.OK, MessageBoxImage.Warning);
 										return -1;
 									}
@@ -243,13 +243,13 @@ namespace Garredex
 									{
 										if (DateTime.TryParseExact(value_string_list[i], ["M/d/yyyy h:mm:ss tt", "M/d/yyyy H:mm:ss"], CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result))
 										{
-											string s1 = header_string_list[i];
-											TheEntry.theComponents.Add(new TheDateTime(s1, result.Ticks));
+											string column_header = header_string_list[i];
+											TheEntry.theComponents.Add(new TheDateTime(column_header, result.Ticks));
 											TheEntry.NumberOfComponents++;
 										}
-										else if (decimal.TryParse(value_string_list[i], out d))
+										else if (decimal.TryParse(value_string_list[i], out numeric_value))
 										{
-											string s1 = header_string_list[i];
+											string column_header = header_string_list[i];
 											// A number uses two columns: the value, then its
 											// units, under a header column named "Units". Example:
 											// "Weight 12.5 kg" under "Mass Units". This skips past
@@ -260,20 +260,20 @@ namespace Garredex
 												MessageBox.Show($"Header Line must contain the word \"Units\" above the Numeric Value units.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
 												return -1;
 											}
-											TheEntry.theComponents.Add(new NumericData(s1, d, value_string_list[i]));
+											TheEntry.theComponents.Add(new NumericData(column_header, numeric_value, value_string_list[i]));
 											TheEntry.NumberOfComponents++;
 										}
 										else
 										{
-											string s1 = header_string_list[i];
-											TheEntry.theComponents.Add(new TextData(s1, value_string_list[i]));
+											string column_header = header_string_list[i];
+											TheEntry.theComponents.Add(new TextData(column_header, value_string_list[i]));
 											TheEntry.NumberOfComponents++;
 										}
 									}
 
 
 									StoreAnEntrySimple_1(TheEntry);
-									first_line_has_been_created = false;
+									data_line_ready = false;
 								}
 								the_text_window.AppendText(" >");
 							}

@@ -30,12 +30,12 @@ namespace Garredex
         {
             // Returns 0 when every line is imported, -1 after showing a message about a bad or
             // missing line, and -4 when any exception ends the import.
-            List<string> line_1 = new List<string>();
+            List<string> first_field = new List<string>();
             List<string> data_line = new List<string>();
-            List<string> line_3 = new List<string>();
-            List<string> dummy_list = new List<string>();
-            List<string> striped_line_1 = new List<string>();
-            List<string> striped_line_2 = new List<string>();
+            List<string> second_field = new List<string>();
+            List<string> third_field = new List<string>();
+            List<string> header_fields = new List<string>();
+            List<string> data_fields = new List<string>();
 
             long number_of_lines_read = 0;
             long number_of_lines;
@@ -92,41 +92,41 @@ namespace Garredex
                             data_line[i] = data_line[i].Trim(' ');
                         }
 
-                        line_1 = data_line[0].Split(' ').ToList();
-                        for(int i = 0; i < line_1.Count(); i++)
+                        first_field = data_line[0].Split(' ').ToList();
+                        for(int i = 0; i < first_field.Count(); i++)
                         {
-                            line_1[i] = line_1[i].Trim(' ');
+                            first_field[i] = first_field[i].Trim(' ');
                         }
-                        line_3 = data_line[1].Split(' ').ToList();
-                        for (int i = 0; i < line_3.Count(); i++)
+                        second_field = data_line[1].Split(' ').ToList();
+                        for (int i = 0; i < second_field.Count(); i++)
                         {
-                            line_3[i] = line_3[i].Trim(' ');
+                            second_field[i] = second_field[i].Trim(' ');
                         }
-                        dummy_list = data_line[2].Split(' ').ToList();
-                        for (int i = 0; i < dummy_list.Count(); i++)
+                        third_field = data_line[2].Split(' ').ToList();
+                        for (int i = 0; i < third_field.Count(); i++)
                         {
-                            dummy_list[i] = dummy_list[i].Trim(' ');
+                            third_field[i] = third_field[i].Trim(' ');
                         }
                         // A header is recognized by its first three fields reading "Entry Number",
                         // "Entry Name" and "Fast-Find", in any letter case. It is kept in
-                        // striped_line_1, and a later header line replaces it for the lines that
+                        // header_fields, and a later header line replaces it for the lines that
                         // follow.
-                        if (line_1[0].ToLower() == "entry" && line_1[1].ToLower() == "number" && line_1.Count() == 2 &&
-                          line_3[0].ToLower() == "entry" && line_3[1].ToLower() == "name" && line_3.Count() == 2 &&
-                          dummy_list[0].ToLower() == "fast-find" && dummy_list.Count() == 1)
+                        if (first_field[0].ToLower() == "entry" && first_field[1].ToLower() == "number" && first_field.Count() == 2 &&
+                          second_field[0].ToLower() == "entry" && second_field[1].ToLower() == "name" && second_field.Count() == 2 &&
+                          third_field[0].ToLower() == "fast-find" && third_field.Count() == 1)
                         {
-                            striped_line_1.Clear();
+                            header_fields.Clear();
                             for (int i = 0; i < data_line.Count(); i++)
                             {
-                                striped_line_1.Add(data_line[i]);
+                                header_fields.Add(data_line[i]);
                             }
                         }
-                        else if (Int64.TryParse(line_1[0], out _) || line_1[0] == "")
+                        else if (Int64.TryParse(first_field[0], out _) || first_field[0] == "")
                         {
-                            striped_line_2.Clear();
+                            data_fields.Clear();
                             for (int i = 0; i < data_line.Count(); i++)
                             {
-                                striped_line_2.Add(data_line[i]);
+                                data_fields.Add(data_line[i]);
                                 OK_to_store = true;
                             }
                         }
@@ -139,43 +139,43 @@ namespace Garredex
                         {
                             // A few quick checks to ensure that the "internal" universe file will be written properly:
                             Entry entry = new Entry();
-                            // Until a header line has been read, striped_line_1 is empty, so a
+                            // Until a header line has been read, header_fields is empty, so a
                             // data line that comes before the header aborts here.
-                            if (striped_line_1.Count() != striped_line_2.Count())
+                            if (header_fields.Count() != data_fields.Count())
                             {
-                                MessageBox.Show($"Invalid Data Line or Header Line at line # {number_of_lines_read} . The number of fields in the Header Line {striped_line_1.Count()} must = the number of fields in the Data Line {striped_line_2.Count()}.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning); return -1;
+                                MessageBox.Show($"Invalid Data Line or Header Line at line # {number_of_lines_read} . The number of fields in the Header Line {header_fields.Count()} must = the number of fields in the Data Line {data_fields.Count()}.", "Abort", MessageBoxButton.OK, MessageBoxImage.Warning); return -1;
                             }
 
                             entry.EntryNumber = GetNewEntryNumber();
-                            entry.EntryName = striped_line_2[1];
-                            entry.FastFind = striped_line_2[2];
+                            entry.EntryName = data_fields[1];
+                            entry.FastFind = data_fields[2];
 
                             string the_header;
                             // Fields 0 to 2 are the number, name and fast-find. Every later field
                             // becomes one component, named by the header in the same column.
-                            for (int i = 3; i < striped_line_2.Count; i++)
+                            for (int i = 3; i < data_fields.Count; i++)
                             {
                                 // The exact date patterns (12-hour with AM/PM, or 24-hour as the
                                 // export writes it) are tried first, so a matching date never
                                 // reaches the number or text checks.
-                                if (System.DateTime.TryParseExact(striped_line_2[i], ["M/d/yyyy h:mm:ss tt", "M/d/yyyy H:mm:ss"], CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime theTime))
+                                if (System.DateTime.TryParseExact(data_fields[i], ["M/d/yyyy h:mm:ss tt", "M/d/yyyy H:mm:ss"], CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime theTime))
                                 {
-                                    the_header = striped_line_1[i];
+                                    the_header = header_fields[i];
                                     entry.theComponents.Add(new TheDateTime(the_header, theTime.Ticks));
                                     entry.NumberOfComponents += 1;
                                 }
-                                else if (Decimal.TryParse(striped_line_2[i], out amount))
+                                else if (Decimal.TryParse(data_fields[i], out amount))
                                 {
-                                    the_header = striped_line_1[i];
+                                    the_header = header_fields[i];
                                     // A number takes the next column as its units, and that
                                     // column's header must read "Units". For example, headers
                                     // "Weight", "Units" over values "12.5", "kg" give one
                                     // component named Weight holding 12.5 and kg. The loop's own
                                     // increment then moves past the units column.
                                     i = i + 1;
-                                    if (i < striped_line_1.Count && striped_line_1[i].ToLower() == "units")
+                                    if (i < header_fields.Count && header_fields[i].ToLower() == "units")
                                     {
-                                        entry.theComponents.Add(new NumericData(the_header, amount, striped_line_2[i]));
+                                        entry.theComponents.Add(new NumericData(the_header, amount, data_fields[i]));
                                         entry.NumberOfComponents += 1;
                                     }
                                     else
@@ -186,8 +186,8 @@ namespace Garredex
                                 }
                                 else // assume it's just ordinary text unless the parser detects something wrong:
                                 {
-                                    the_header = striped_line_1[i];
-                                    entry.theComponents.Add(new TextData(the_header, striped_line_2[i]));
+                                    the_header = header_fields[i];
+                                    entry.theComponents.Add(new TextData(the_header, data_fields[i]));
                                     entry.NumberOfComponents += 1;
                                 }
                             }
