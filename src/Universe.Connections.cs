@@ -22,7 +22,7 @@ namespace Garredex
         /// </summary>
         public async Task<(int, StringBuilder)> DisplayEntryConnectionsA (Entry theEntry, char theConnectionType, TextBox the_text_window)
         {
-            bool x;
+            bool forward_part_printed;
             Entry connectedEntry = new Entry();
             StringBuilder the_entry_string = new StringBuilder();
             bool is_connected_entry_retrieved = false;
@@ -96,10 +96,10 @@ namespace Garredex
                     {
                         // Records whether the forward part was printed, so that " and " is added
                         // only when a reciprocal part follows it.
-                        x = false;
+                        forward_part_printed = false;
                         if (connComponent.ComponentName != "")
                         {
-                            x = true;
+                            forward_part_printed = true;
 
                             the_entry_string.Append($" {connComponent.ComponentName} ");
                             if (connComponent.ConnectionEntryName != "")
@@ -122,7 +122,7 @@ namespace Garredex
 
                         if (connComponent.ReciprocalComponentName != "")
                         {
-                            if (x)
+                            if (forward_part_printed)
                             {
                                 the_entry_string.Append($" and ");
                             }
@@ -157,10 +157,10 @@ namespace Garredex
                         // Turns verbose output off while the connected Entry is converted to text,
                         // then restores the previous setting. As a result, nested Entries print in
                         // the shorter form.
-                        bool sv = Utilities.verbose;
+                        bool saved_verbose = Utilities.verbose;
                         Utilities.verbose = false;
                         the_entry_string.AppendLine($"{connectedEntry}");
-                        Utilities.verbose = sv;
+                        Utilities.verbose = saved_verbose;
                     }
                     else
                     {
@@ -453,7 +453,7 @@ namespace Garredex
             // Returns the stream to the end of the file so that the next append does not overwrite
             // data after the patched size field.
             stream_1.Seek(0, SeekOrigin.End);
-            return ((short)0, entryToStore);
+            return (0, entryToStore);
         }
         /// <summary>
         /// Asks for an Entry number until the input parses as a 64-bit integer. It then opens the
@@ -546,11 +546,11 @@ namespace Garredex
                             (bool is_entry_number_found, anEntry, _) = await RetrieveEntryNumber_2A(anEntryNumber, the_text_window);
                             if (is_entry_number_found)
                             {
-                                bool sv = Utilities.verbose;
+                                bool saved_verbose = Utilities.verbose;
                                 Utilities.verbose = false;
                                 (_, the_entry_string) = await DisplayEntryConnectionsA(anEntry, connection_type_char, the_text_window);
                                 the_text_window.AppendText($"\n{anEntry}\n");
-                                Utilities.verbose = sv;
+                                Utilities.verbose = saved_verbose;
                                 the_text_window.AppendText($"{the_entry_string}");
                                 the_text_window.Focus();
                                 the_text_window.Select(the_text_window.Text.Length, 0);
@@ -581,7 +581,6 @@ namespace Garredex
         /// </summary>
         public async Task AddEntryToUniverse(TextBox the_text_window)
         {
-            long e = 0;
             Entry anEntry = new Entry();
             try
             {
@@ -595,8 +594,7 @@ namespace Garredex
                         {
                             // The Entry number is obtained after the file has been opened, so the
                             // number comes from the same file that the Entry will be written to.
-                            e = GetNewEntryNumber();
-                            anEntry.SetEntryNumber(e);
+                            anEntry.SetEntryNumber(GetNewEntryNumber());
                             await anEntry.EnterEntryName(the_text_window);
                             await anEntry.PopulateDataComponents_II(the_text_window);
                             await anEntry.EnterFastFind(the_text_window);
@@ -606,24 +604,24 @@ namespace Garredex
                     }
                 }
             }
-            catch (UnauthorizedAccessException e2)
+            catch (UnauthorizedAccessException ex)
             {
-                MessageBox.Show($"Add Entry Operation Unauthorized Access Exception: {e2}", "Problem", MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show($"Add Entry Operation Unauthorized Access Exception: {ex}", "Problem", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
-            catch (FileNotFoundException e2)
+            catch (FileNotFoundException ex)
             {
-                MessageBox.Show($"Add Entry Operation File-not-Found Issue: {e2}", "Problem", MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show($"Add Entry Operation File-not-Found Issue: {ex}", "Problem", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
-            catch (IOException e2)
+            catch (IOException ex)
             {
-                MessageBox.Show($"Add Entry Operation I/O Error: {e2}", "Problem", MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show($"Add Entry Operation I/O Error: {ex}", "Problem", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
-            catch (Exception e3)
+            catch (Exception ex)
             {
-                MessageBox.Show($"Add Entry Operation General Exception: {e3}", "Problem", MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show($"Add Entry Operation General Exception: {ex}", "Problem", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
             Utilities.put_cursor_in_textbox_and_move_to_end_of_text(the_text_window);

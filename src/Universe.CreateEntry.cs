@@ -34,13 +34,13 @@ internal partial class Universe
         string componentName = "";
         string FastFind = "";
         string numericValue = "";
-        string ThisEntryTarget = "";
-        string EntryOriginNum = "";
-        string TractionTrackNum = "";
+        string ExplodeNum = "";
+        string ImplodeNum = "";
+        string FlatTrackNum = "";
         string CustomTrackNum = "";
         string CustomTrackName = "";
-        string FlatTrackTargetReferenceDesignator = "";
-        string TractionTrackTargetReferenceDesignator = "";
+        string ExplodeReferenceDesignator = "";
+        string FlatTrackReferenceDesignator = "";
         string OriginReferenceDesignator = "";
         string CustomTrackReferenceDesignator = "";
         string CustomTrackReciprocalConnectionName = "";
@@ -48,12 +48,12 @@ internal partial class Universe
 
         decimal theNumericValue = 0.0m;
 
-        DateTime tempDateTime;
+        DateTime parsedDateTime;
         long ticksValue = 0;
         long targetEntryNum = 0L;
 
         Entry ConnectionEntry = new Entry();
-        long entryStatusAttributeTargetEntryNumber = 0;
+        long connectionEntryStatusPosition = 0;
 
         try
         {
@@ -322,9 +322,9 @@ internal partial class Universe
                                                         // TryParse uses the current culture. A valid date is
                                                         // stored as Ticks, which count 100-nanosecond steps,
                                                         // so one second is 10,000,000 ticks.
-                                                        if (DateTime.TryParse(valueOfDateTime, out tempDateTime))
+                                                        if (DateTime.TryParse(valueOfDateTime, out parsedDateTime))
                                                         {
-                                                            ticksValue = tempDateTime.Ticks;
+                                                            ticksValue = parsedDateTime.Ticks;
                                                         }
                                                         else
                                                         {
@@ -358,14 +358,14 @@ internal partial class Universe
                                                 if (aComboBox.Name == "ExplodeToThisEntryNum")
                                                 {
 
-                                                   ThisEntryTarget = aComboBox.Text;
+                                                   ExplodeNum = aComboBox.Text;
                                                     try
                                                     {
                                                         // Convert.ToInt64 throws FormatException for empty
                                                         // or non-numeric text and OverflowException for
                                                         // values outside the long range. Both are caught
                                                         // here.
-                                                        targetEntryNum = Convert.ToInt64(ThisEntryTarget);
+                                                        targetEntryNum = Convert.ToInt64(ExplodeNum);
                                                     }
                                                     catch (Exception)
                                                     {
@@ -382,7 +382,7 @@ internal partial class Universe
                                                     // entry, whose EntryName is copied into the
                                                     // component built below.
                                                     if (RetrieveEntryNumber_2(targetEntryNum,
-                                                        ref ConnectionEntry, ref entryStatusAttributeTargetEntryNumber) == false)
+                                                        ref ConnectionEntry, ref connectionEntryStatusPosition) == false)
                                                     {
                                                         System.Windows.MessageBox.Show($"Cannot connect to Connection Entry Number " +
                                                             $"{targetEntryNum} since it is not an Active Entry in this " +
@@ -393,7 +393,7 @@ internal partial class Universe
                                                         return;
                                                     }
 
-                                                    DataInputWindow1.ExplodeNumList.Add(ThisEntryTarget);
+                                                    DataInputWindow1.ExplodeNumList.Add(ExplodeNum);
                                                     DataInputWindow1.ExplodeNumList =
                                                         [.. DataInputWindow1.ExplodeNumList.Distinct()];
                                                     aComboBox.ItemsSource = DataInputWindow1.ExplodeNumList;
@@ -401,8 +401,8 @@ internal partial class Universe
                                                 }
                                                 else if (aComboBox.Name == "ExplosionRefDes")
                                                 {
-                                                    FlatTrackTargetReferenceDesignator = aComboBox.Text;
-                                                    DataInputWindow1.ExplodeRefDesList.Add(FlatTrackTargetReferenceDesignator);
+                                                    ExplodeReferenceDesignator = aComboBox.Text;
+                                                    DataInputWindow1.ExplodeRefDesList.Add(ExplodeReferenceDesignator);
                                                     DataInputWindow1.ExplodeRefDesList =
                                                         [.. DataInputWindow1.ExplodeRefDesList.Distinct()];
                                                     aComboBox.ItemsSource = DataInputWindow1.ExplodeRefDesList;
@@ -428,7 +428,7 @@ internal partial class Universe
                                     // when it checked the number.
                                     inputEntry.theComponents.Add(new ConnectionData("",
                                         'x', targetEntryNum, ConnectionEntry.EntryName,
-                                        FlatTrackTargetReferenceDesignator, "", FlatTrackTargetReferenceDesignator, 0));
+                                        ExplodeReferenceDesignator, "", ExplodeReferenceDesignator, 0));
                                     inputEntry.NumberOfComponents++;
 
                                 }
@@ -445,13 +445,13 @@ internal partial class Universe
                                                 if (aComboBox.Name == "ImplodeToThisEntryNum")
                                                 {
 
-                                                    EntryOriginNum = aComboBox.Text;
+                                                    ImplodeNum = aComboBox.Text;
 
                                                     try
                                                     {
                                                         // The implode origin is checked against active
                                                         // entries in the same way as an explode target.
-                                                        targetEntryNum = Convert.ToInt64(EntryOriginNum);
+                                                        targetEntryNum = Convert.ToInt64(ImplodeNum);
                                                     }
                                                     catch (Exception)
                                                     {
@@ -463,7 +463,7 @@ internal partial class Universe
                                                     }
 
                                                     if (RetrieveEntryNumber_2(targetEntryNum,
-                                                        ref ConnectionEntry, ref entryStatusAttributeTargetEntryNumber) == false)
+                                                        ref ConnectionEntry, ref connectionEntryStatusPosition) == false)
                                                     {
                                                         System.Windows.MessageBox.Show($"Cannot connect to Connection Entry Number " +
                                                             $"{targetEntryNum} since it is not an Active Entry in this " +
@@ -472,7 +472,7 @@ internal partial class Universe
                                                         return;
                                                     }
 
-                                                    DataInputWindow1.ImplodeNumList.Add(EntryOriginNum);
+                                                    DataInputWindow1.ImplodeNumList.Add(ImplodeNum);
                                                     DataInputWindow1.ImplodeNumList =
                                                         [.. DataInputWindow1.ImplodeNumList.Distinct()];
                                                     aComboBox.ItemsSource = DataInputWindow1.ImplodeNumList;
@@ -521,13 +521,13 @@ internal partial class Universe
                                                 aComboBox = (System.Windows.Controls.ComboBox)aGrid.Children[j];
                                                 if (aComboBox.Name == "FlatTrackToThisEntryNum")
                                                 {
-                                                    TractionTrackNum = aComboBox.Text;
+                                                    FlatTrackNum = aComboBox.Text;
 
                                                     try
                                                     {
                                                         // The flat-track target must also be a whole number
                                                         // naming an active entry.
-                                                        targetEntryNum = Convert.ToInt64(TractionTrackNum);
+                                                        targetEntryNum = Convert.ToInt64(FlatTrackNum);
                                                     }
                                                     catch (Exception)
                                                     {
@@ -539,7 +539,7 @@ internal partial class Universe
                                                     }
 
                                                     if (RetrieveEntryNumber_2(targetEntryNum,
-                                                        ref ConnectionEntry, ref entryStatusAttributeTargetEntryNumber) == false)
+                                                        ref ConnectionEntry, ref connectionEntryStatusPosition) == false)
                                                     {
                                                         System.Windows.MessageBox.Show($"Cannot connect to Connection Entry Number " +
                                                             $"{targetEntryNum} since it is not an Active Entry in this " +
@@ -548,7 +548,7 @@ internal partial class Universe
                                                         return;
                                                     }
 
-                                                    DataInputWindow1.FlatTrackNumList.Add(TractionTrackNum);
+                                                    DataInputWindow1.FlatTrackNumList.Add(FlatTrackNum);
                                                     DataInputWindow1.FlatTrackNumList =
                                                         [.. DataInputWindow1.FlatTrackNumList.Distinct()];
                                                     aComboBox.ItemsSource = DataInputWindow1.FlatTrackNumList;
@@ -556,8 +556,8 @@ internal partial class Universe
                                                 }
                                                 else if (aComboBox.Name == "FlatTractionRefDes")
                                                 {
-                                                    TractionTrackTargetReferenceDesignator = aComboBox.Text;
-                                                    DataInputWindow1.FlatTrackRefDesList.Add(TractionTrackTargetReferenceDesignator);
+                                                    FlatTrackReferenceDesignator = aComboBox.Text;
+                                                    DataInputWindow1.FlatTrackRefDesList.Add(FlatTrackReferenceDesignator);
                                                     DataInputWindow1.FlatTrackRefDesList =
                                                         [.. DataInputWindow1.FlatTrackRefDesList.Distinct()];
                                                     aComboBox.ItemsSource = DataInputWindow1.FlatTrackRefDesList;
@@ -580,7 +580,7 @@ internal partial class Universe
                                     // the traction designator in both designator positions.
                                     inputEntry.theComponents.Add(new ConnectionData("",
                                         'f', targetEntryNum, ConnectionEntry.EntryName,
-                                       TractionTrackTargetReferenceDesignator, "", TractionTrackTargetReferenceDesignator, 0));
+                                       FlatTrackReferenceDesignator, "", FlatTrackReferenceDesignator, 0));
                                     inputEntry.NumberOfComponents++;
 
                                 }
@@ -614,7 +614,7 @@ internal partial class Universe
                                                     }
 
                                                     if (RetrieveEntryNumber_2(targetEntryNum,
-                                                        ref ConnectionEntry, ref entryStatusAttributeTargetEntryNumber) == false)
+                                                        ref ConnectionEntry, ref connectionEntryStatusPosition) == false)
                                                     {
                                                         System.Windows.MessageBox.Show($"Cannot connect to Connection Entry Number " +
                                                             $"{targetEntryNum} since it is not an Active Entry in this " +
@@ -699,7 +699,7 @@ internal partial class Universe
                                                     }
 
                                                     if (RetrieveEntryNumber_2(targetEntryNum,
-                                                        ref ConnectionEntry, ref entryStatusAttributeTargetEntryNumber) == false)
+                                                        ref ConnectionEntry, ref connectionEntryStatusPosition) == false)
                                                     {
                                                         System.Windows.MessageBox.Show($"Cannot connect to Connection Entry Number " +
                                                             $"{targetEntryNum} since it is not an Active Entry in this " +
@@ -877,14 +877,14 @@ internal partial class Universe
             System.Windows.MessageBox.Show("Access denied by Operating System because of I/O Error or Security Error.", "Problem",
                             System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
         }
-        catch (FileNotFoundException aMessage)
+        catch (FileNotFoundException ex)
         {
-            System.Windows.MessageBox.Show($"{aMessage} File not found exception!", "Problem",
+            System.Windows.MessageBox.Show($"{ex} File not found exception!", "Problem",
                             System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
         }
-        catch (IOException aMessage)
+        catch (IOException ex)
         {
-            System.Windows.MessageBox.Show($"{aMessage} I/O Error occurred!", "Problem",
+            System.Windows.MessageBox.Show($"{ex} I/O Error occurred!", "Problem",
                             System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
         }
         catch (Exception ex)
