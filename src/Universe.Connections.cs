@@ -201,7 +201,7 @@ namespace Garredex
                 }
                 else
                 {
-                    the_text_window.AppendText($"Enter Connection Components:\n'x' for Explosion Connection Component\n'i' for Implosion Connection Component\n'f' for Flat-Track Connection Component\n'c' for Custom-Track Connection Component\n'd' when done entering Connection Components\nEnter" + Command_Processor.the_cursor); ;
+                    the_text_window.AppendText("Enter Connection Components:\n'x' for Explosion Connection Component\n'i' for Implosion Connection Component\n'f' for Flat-Track Connection Component\n'c' for Custom-Track Connection Component\n'd' when done entering Connection Components\nEnter" + Command_Processor.the_cursor);
                 }
                 // The current last line index is saved before each prompt. Command_Processor
                 // presumably uses it to read only the line the user types next.
@@ -209,7 +209,7 @@ namespace Garredex
                 the_text_window.Focus();
                 the_text_window.Select(the_text_window.Text.Length, 0);
                 await Command_Processor.command_receiver(the_text_window);
-                if ((Command_Processor.the_input != ""))
+                if (Command_Processor.the_input != "")
                 {
                     componentType = Command_Processor.the_input[0];
                     componentType = char.ToLower(componentType);

@@ -350,7 +350,7 @@ namespace Garredex
                                 if (line_number == 1)
                                 {
                                     HeaderLineFields.Clear();
-                                    for (int i = 0; i < Enumerable.Count<string>(InputLineFields); i++)
+                                    for (int i = 0; i < InputLineFields.Count(); i++)
                                     {
                                         HeaderLineFields.Add(InputLineFields[i]);
                                     }
@@ -358,7 +358,7 @@ namespace Garredex
                                 else
                                 {
                                     DataLineFields.Clear();
-                                    for (int i = 0; i < Enumerable.Count<string>(InputLineFields); i++)
+                                    for (int i = 0; i < InputLineFields.Count(); i++)
                                     {
                                         DataLineFields.Add(InputLineFields[i]);
                                         // The parser always returns at least one field, so every
@@ -374,11 +374,11 @@ namespace Garredex
                                     // Every data line must have as many fields as the header.
                                     // Entries stored from earlier lines stay in the file after
                                     // this abort.
-                                    if (Enumerable.Count<string>(HeaderLineFields) != Enumerable.Count<string>(DataLineFields))
+                                    if (HeaderLineFields.Count() != DataLineFields.Count())
                                     {
                                         MessageBox.Show($"Invalid Data Line or Header Line at line # {line_number} . " +
-                                            $"The number of fields in the Header Line {Enumerable.Count<string>(HeaderLineFields)} " +
-                                            $"must = the number of fields in the Data Line {Enumerable.Count<string>(DataLineFields)}.",
+                                            $"The number of fields in the Header Line {HeaderLineFields.Count()} " +
+                                            $"must = the number of fields in the Data Line {DataLineFields.Count()}.",
                                             "Abort", MessageBoxButton.OK, MessageBoxImage.Warning);
                                         return -1;
                                     }
@@ -391,17 +391,17 @@ namespace Garredex
 
                                     // test for imported entry names:
                                     List<string> pieces = HeaderLineFields[0].Split(' ').ToList();
-                                    for (int i = 0; i < Enumerable.Count<string>(pieces); i++)
+                                    for (int i = 0; i < pieces.Count(); i++)
                                     {
                                         pieces[i] = pieces[i].Trim(' ');
                                     }
-                                    if (Enumerable.Count<string>(pieces) == 2 && pieces[0].ToLower() == "entry"
+                                    if (pieces.Count() == 2 && pieces[0].ToLower() == "entry"
                                         && pieces[1].ToLower() == "number")
                                     {
                                         importing_entry_names = true;
                                     }
 
-                                    for (int i = 0; i < Enumerable.Count<string>(DataLineFields); i++)
+                                    for (int i = 0; i < DataLineFields.Count(); i++)
                                     {
                                         if (i == 0 & importing_entry_names)
                                         {
